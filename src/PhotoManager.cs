@@ -119,7 +119,7 @@ public class PhotoManager : MonoBehaviour,IMessage
     /// <summary>
     /// A null target only opens the panel; a non-null one is hidden until closeCam shows it again.
     /// </summary>
-    public void openPhotoCam(GameObject target)
+    public void openPhotoCam(GameObject target = null)
     {
         if (target != null)
         {

@@ -1,0 +1,8 @@
+public enum HoldingPopup
+{
+    select,
+    memories,
+    album,
+    showroom,
+    gift,
+}

@@ -1,0 +1,5 @@
+public enum RewardTag
+{
+    dia,
+    good,
+}

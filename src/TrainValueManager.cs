@@ -1,0 +1,35 @@
+using UnityEngine;
+
+/// <summary>
+/// Owns the character's values: hunger, thirst, fatigue, cleanliness and affection.
+/// </summary>
+public class TrainValueManager : MonoBehaviour
+{
+    public static TrainValueManager _instance;
+
+    void Awake()
+    {
+        _instance = this;
+    }
+
+    public int GetValue(TrainValueTag tag)
+    {
+        return 0;
+    }
+
+    public void AddValue(int value, TrainValueTag tag, int arg = 0)
+    {
+    }
+
+    public void RunTimeCleanlinessValue()
+    {
+    }
+
+    public void RunTimeHungerSnacksValue()
+    {
+    }
+
+    public void RunTimeThirstValue()
+    {
+    }
+}

@@ -1,0 +1,8 @@
+public enum TrainValueTag
+{
+    Hunger,
+    Thirst,
+    Fatigue,
+    Cleanliness,
+    GoodFeeling,
+}

@@ -1,0 +1,7 @@
+public enum eShopType
+{
+    NULL = 0,
+    SHOP,
+    MAKEUP,
+    Mystrcal,
+}

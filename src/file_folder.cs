@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// The folder panel of saved files.
+/// </summary>
+public class file_folder : MonoBehaviour
+{
+    public void openFileFolder(eFileType type, GameObject callTarget)
+    {
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A network message; nothing here sends one.
+/// </summary>
+public class s_net_message
+{
+}
