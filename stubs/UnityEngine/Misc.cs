@@ -13,8 +13,6 @@ namespace UnityEngine
     public class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void LogWarning(object message) => Console.WriteLine(message);
-        public static void LogError(object message) => Console.WriteLine(message);
     }
 
     /// <summary>In memory; loaded from and saved to GAME_PREFS (else game.prefs in the working folder), one line a key:
