@@ -52,6 +52,8 @@ public static class Scene
                 if (page.owner == type)
                     ((GameObject)type.GetField(page.field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(script)).AddComponent(page.page);
         }
+        // The scene keeps the shop's item grid shown; the placeholder rule starts a GameObject field hidden.
+        ShopManager._instance.m_shop.m_root.SetActive(true);
         Host.Frame();
         ManagerCtrl._instance.GameOrder();
         BehaviorManager._instance.StartBehavior();

@@ -533,7 +533,7 @@ public class shop_gui : MonoBehaviour, IMessage
             else
             {
                 m_boothRoot.SetActive(true);
-                m_root.SetActive(false);
+                sys._instance.remove_child(m_root);
             }
         }
         else if (obj.transform.name == "showRecharge")
