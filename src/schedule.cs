@@ -394,6 +394,7 @@ public class schedule : MonoBehaviour
 
         // Every 20-second tick advances the game clock by three times the real seconds elapsed.
         int now_time = game_time(PlayerPrefs.GetInt("game_time") + (int)time*3);
+        PlayerPrefs.SetInt("game_time", now_time);
 
         get_task(now_time);
 
@@ -418,7 +419,6 @@ public class schedule : MonoBehaviour
         }
 
         ManagerCtrl._instance.GameUpdateTime(now_time);
-        PlayerPrefs.SetInt("game_time", now_time);
         PlayerPrefs.SetString("world_time", timer.now().ToString());
     }
 
