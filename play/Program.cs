@@ -131,7 +131,7 @@ public static class Program
             text.Append(" [").Append(sprite.spriteName).Append(']');
         UITexture texture = obj.GetComponents<Component>().OfType<UITexture>().FirstOrDefault();
         if (texture != null && texture.mainTexture != null)
-            text.Append(" <").Append(texture.mainTexture.name).Append('>');
+            text.Append(" <").Append(texture.mainTexture.name).Append(texture.mainTexture is Texture2D t ? " " + t.width + "x" + t.height : "").Append('>');
         Vector3 pos = obj.transform.localPosition;
         if (pos.x != 0 || pos.y != 0 || pos.z != 0)
             text.Append(string.Format(CultureInfo.InvariantCulture, " @({0:0.##}, {1:0.##}, {2:0.##})", pos.x, pos.y, pos.z));

@@ -38,6 +38,11 @@ public static class Scene
         (typeof(CalendarManager), "m_calendarPage", typeof(CalendarPart)),
     };
 
+    // The cameras the scene holds, off while the photo camera shows the room: the room cameras under CameraManager that
+    // RoomCameraCtrl's picker names ("main_cam" first, the fallback), and the director's under PlayDirectorSwitchCamera.
+    static readonly string[] RoomCameras = { "main_cam", "room_cam01", "room_cam02" };
+    static readonly string[] SceneCameras = { "scene_cam01", "scene_cam02" };
+
     /// <summary>Builds the scene, runs its first frame and the loading step's calls.</summary>
     public static void Load()
     {
@@ -47,15 +52,49 @@ public static class Scene
             // The floating decoration rests off the centre, so its swing is seen.
             if (type == typeof(Floating))
                 root.transform.localPosition = new Vector3(40, 20, 0);
+            foreach (string name in type == typeof(CameraManager) ? RoomCameras : type == typeof(PlayDirectorSwitchCamera) ? SceneCameras : new string[0])
+            {
+                GameObject cam = new GameObject(name);
+                cam.SetActive(false);
+                cam.transform.SetParent(root.transform);
+            }
             Component script = root.AddComponent(type);
             foreach (var page in Pages)
                 if (page.owner == type)
                     ((GameObject)type.GetField(page.field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(script)).AddComponent(page.page);
+            Wire(script);
         }
         Host.Frame();
         ManagerCtrl._instance.GameOrder();
         BehaviorManager._instance.StartBehavior();
         BehaviorManager._instance.StartUpdateBehavior();
+    }
+
+    /// <summary>The photo camera is the character camera's moving object; the director's player is the girl; the sky's
+    /// root and the pose gallery's grid and tabs are shown; a pose pad shows its point, and the face pad holds the
+    /// eight expression faces beside its point.</summary>
+    static void Wire(Component script)
+    {
+        if (script is CharacterCameraCtrl cam)
+            cam.m_cam = cam.m_PhotoCamera.gameObject;
+        if (script is PlayDirectorSwitchCamera switcher)
+            switcher.m_player = director._instance.get_unit("girl01");
+        if (script is SkyboxManager sky)
+            sky.m_root.SetActive(true);
+        if (script is photo_page page)
+        {
+            page.m_photo_gui.GetComponent<photo_gui>().m_root.SetActive(true);
+            page.m_photo_gui.GetComponent<photo_gui>().m_boothRoot.SetActive(true);
+        }
+        if (script is body_mode_x || script is body_mode_yz || script is head_mode || script is face_mode)
+            ((GameObject)script.GetType().GetField("m_point").GetValue(script)).SetActive(true);
+        if (script is face_mode pad)
+            for (int i = 0; i < 8; i++)
+            {
+                GameObject face = new GameObject("face" + i);
+                face.transform.SetParent(pad.m_point.transform.parent);
+                pad.m_faces.Add(face);
+            }
     }
 
     /// <summary>The scene's component of the script named, or null.</summary>

@@ -53,6 +53,7 @@ public class CameraManager : MonoBehaviour
         foreach (Transform child in m_Cameras)
             child.gameObject.SetActive(false);
         CharacterCameraCtrl._instance.m_PhotoCamera.gameObject.SetActive(true);
+        MaskManager._instance.maskOut();
     }
 
 }
