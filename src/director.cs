@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -13,6 +14,7 @@ public class director : MonoBehaviour, IMessage
     public string m_scene;
 
     dbc m_steps = new dbc();
+    Dictionary<string, GameObject> m_units = new Dictionary<string, GameObject>();
     Transform m_temp;
 
     void Awake()
@@ -24,6 +26,7 @@ public class director : MonoBehaviour, IMessage
         girl.AddComponent<unit>();
         girl.AddComponent<face>();
         girl.AddComponent<edit_face>();
+        m_units[girl.name] = girl;
         m_temp = new GameObject("temp").transform;
         m_temp.SetParent(transform);
         m_steps.load_txt("scene", 0);
@@ -41,7 +44,7 @@ public class director : MonoBehaviour, IMessage
 
     public GameObject get_unit(string name)
     {
-        return transform.Find(name).gameObject;
+        return m_units[name];
     }
 
     /// <summary>

@@ -103,6 +103,8 @@ public class PhotoTests : GameTest
         pad.m_point.transform.localPosition = pad.m_faces[2].transform.localPosition * 0.5f;
         Wait(0.1f);
         Assert.Equal(new[] { 1f, 1f, 1.2f, 1f, 1f, 1f, 1f, 1f }, pad.m_faces.Select(f => f.transform.localScale.x));
+        Assert.Equal(2, pad.m_face.m_expression);
+        Assert.Equal(0.5f, pad.m_face.m_expression_weight, 3);
     }
 
     [Fact]
