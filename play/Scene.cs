@@ -51,6 +51,10 @@ public static class Scene
             foreach (var page in Pages)
                 if (page.owner == type)
                     ((GameObject)type.GetField(page.field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(script)).AddComponent(page.page);
+            // The main page's date labels and level bar are parts of the screen, shown from the start, not pages.
+            if (script is TrainMainPage main)
+                foreach (GameObject part in new[] { main.m_guiDay, main.m_guiMonth, main.m_feel })
+                    part.SetActive(true);
         }
         Host.Frame();
         ManagerCtrl._instance.GameOrder();

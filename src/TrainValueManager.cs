@@ -12,9 +12,12 @@ public class TrainValueManager : MonoBehaviour
         _instance = this;
     }
 
+    /// <summary>
+    /// The saved value, key "TrainValue" + tag (e.g. "TrainValueGoodFeeling").
+    /// </summary>
     public int GetValue(TrainValueTag tag)
     {
-        return 0;
+        return PlayerPrefs.GetInt("TrainValue" + tag);
     }
 
     public void AddValue(int value, TrainValueTag tag, int arg = 0)

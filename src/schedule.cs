@@ -308,10 +308,10 @@ public class schedule : MonoBehaviour
         }
 
         // The advance would cross the task's end, so the clock is pinned at the end hour and time
-        // keeps the overshoot beyond it for the steps below.
+        // keeps the overshoot beyond it, in real seconds, for the steps below.
         if (now_task_id == m_now_task.m_id && (now_time + time * 3) >= m_now_task.m_end_time*60f*60f) {
             int fuck_time = time*3;
-            time = now_time+fuck_time - (int)(m_now_task.m_end_time*60f*60f);
+            time = (now_time+fuck_time - (int)(m_now_task.m_end_time*60f*60f)) / 3;
             now_time = (int)(m_now_task.m_end_time * 60f * 60f);
         }
 
@@ -339,9 +339,9 @@ public class schedule : MonoBehaviour
                     m_now_schedule = new s_t_schedule();
                     break;
                 }
-                // Once fewer than 300 real seconds remain, the remainder is applied as a final
+                // Once 300 real seconds or fewer remain, the remainder is applied as a final
                 // partial step and the loop ends.
-                if (time < game_time_int_capacity) {
+                if (time <= game_time_int_capacity) {
 
                     m_task_index = 1;
                     now_time = game_time(now_time+(time*3));

@@ -3,12 +3,19 @@ using UnityEngine;
 
 public static class timer
 {
+    private static ulong m_start;
+
     /// <summary>
-    /// Wall clock in milliseconds.
+    /// Wall clock in milliseconds: the wall clock when first asked, then run on by the engine's clock
+    /// (Time.time).
     /// </summary>
     public static ulong now()
     {
-        return (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+        if (m_start == 0)
+        {
+            m_start = (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - (ulong)(Time.time * 1000);
+        }
+        return m_start + (ulong)(Time.time * 1000);
     }
 
     /// <summary>
