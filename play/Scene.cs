@@ -58,6 +58,10 @@ public static class Scene
                 cam.SetActive(false);
                 cam.transform.SetParent(root.transform);
             }
+            // The room's objects that SceneObjectManager shows: one for each type-30 item, named by its id.
+            if (type == typeof(SceneObjectManager))
+                foreach (int id in game_data._instance.get_itemList(30))
+                    new GameObject(id.ToString()).transform.SetParent(root.transform);
             Component script = root.AddComponent(type);
             foreach (var page in Pages)
                 if (page.owner == type)

@@ -20,9 +20,12 @@ public class BackpackManager : MonoBehaviour
         _instance = this;
     }
 
+    /// <summary>
+    /// Whether an item of the type is owned.
+    /// </summary>
     public bool FindhMaxType(int type)
     {
-        return false;
+        return game_data._instance.get_itemList(type).Exists(id => game_player._instance.get_item_num(id.ToString()) > 0);
     }
 
     /// <summary>

@@ -104,8 +104,8 @@ public class BehaviorManager : MonoBehaviour, IMessage
     /// <param name="message"></param>
     private void UpdateBehavior(s_message message)
     {
-        // No behaviour runs until the phase 2 init key exists.
-        if (!PlayerPrefs.HasKey("NewTrainGameInitValuePhase2"))
+        // No behaviour runs until the first-run stage reaches 2.
+        if (PlayerPrefs.GetInt("NewTrainGameInitValue") < 2)
         {
             return;
         }
@@ -120,7 +120,7 @@ public class BehaviorManager : MonoBehaviour, IMessage
             PlayerPrefs.DeleteKey("LastUnfinishedAnimation");
         }
         //非固定
-        else if (isUpdateBehavior)
+        else if (isUpdateBehavior && !UpdateTemporaryBehavior())
         {
             PlayAutonomyBehavior();
         }
@@ -448,8 +448,8 @@ public class BehaviorManager : MonoBehaviour, IMessage
             leftTime -= (int)time;
             if (leftTime<0)
             {
-                // Without the phase 2 key the opening script is played instead.
-                if (!PlayerPrefs.HasKey("NewTrainGameInitValuePhase2"))
+                // Before the first-run stage 2 the opening script is played instead.
+                if (PlayerPrefs.GetInt("NewTrainGameInitValue") < 2)
                 {
                     Debug.Log("AllowUpdateAction : NewTrainGameInitValuePhase2 ");
 
