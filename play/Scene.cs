@@ -97,6 +97,16 @@ public static class Scene
                 face.transform.SetParent(pad.m_point.transform.parent);
                 pad.m_faces.Add(face);
             }
+        // The select dialog's object is shown, so its Awake sets _instance (the dialog is its child); the name field is
+        // in the name entry and holds its placeholder text.
+        if (script is ui_base ui)
+            ui.m_select_dialog_box.SetActive(true);
+        if (script is MakeupPage makeup)
+        {
+            makeup.m_key_name.transform.SetParent(makeup.name_gui.transform);
+            makeup.m_key_name.SetActive(true);
+            makeup.m_key_name.GetComponent<UILabel>().text = game_data._instance.get_t_language("button1_code03");
+        }
     }
 
     /// <summary>The scene's component of the script named, or null.</summary>

@@ -1,7 +1,9 @@
+using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// The file panels: save dialog and folder.
+/// The file panels: save dialog and folder. The files of a type are kept in their own folder
+/// under Application.persistentDataPath.
 /// </summary>
 public class FileManager : MonoBehaviour
 {
@@ -12,5 +14,12 @@ public class FileManager : MonoBehaviour
     void Awake()
     {
         _instance = this;
+    }
+
+    public string getFolder(eFileType type)
+    {
+        string path = Path.Combine(Application.persistentDataPath, type.ToString());
+        Directory.CreateDirectory(path);
+        return path;
     }
 }

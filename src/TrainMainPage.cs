@@ -481,14 +481,14 @@ public class TrainMainPage : MonoBehaviour, IMessage
         if (go.name == "new")
         {
             // "new" asks to save first: one choice opens the save dialog, the other calls
-            // initMakeup on this object by name.
+            // initMakeup on the makeup page by name.
             EventDelegate saveDelegate = new EventDelegate();
             saveDelegate.target = save_file._instance;
             saveDelegate.methodName = "openMakeupDialog";
             saveDelegate.parameters[0].value = m_gui;
 
             EventDelegate changeSceneDelegate = new EventDelegate();
-            changeSceneDelegate.target = this;
+            changeSceneDelegate.target = MakeupPage._instance;
             changeSceneDelegate.methodName = "initMakeup";
             string titles = game_data._instance.get_t_language("button_know04");
             string text = game_data._instance.get_t_language("prompt_list2");

@@ -18,11 +18,11 @@ public class main_gui : MonoBehaviour
     }
 
     /// <summary>
-    /// The makeup view with the name entry of a new game.
+    /// The makeup view, with the name entry on a new game (no "NewTrainGameInitValue" yet).
     /// </summary>
     public void OpenStartGameVive()
     {
         MakeupPage._instance.m_gui.SetActive(true);
-        MakeupPage._instance.name_gui.SetActive(true);
+        MakeupPage._instance.name_gui.SetActive(!PlayerPrefs.HasKey("NewTrainGameInitValue"));
     }
 }

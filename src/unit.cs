@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// The character's parts and makeup, and where it stands.
 /// </summary>
-public class unit : MonoBehaviour
+public class unit : MonoBehaviour, IMessage
 {
     public Vector3 m_target_pos;
     public Quaternion m_target_angle;
@@ -13,6 +13,16 @@ public class unit : MonoBehaviour
     public string m_lip_gloss;
     public string m_eye_brow;
     public string m_eye_shadow;
+
+    void Start()
+    {
+        cmessage_center._instance.add_handle(this);
+    }
+
+    void OnDestroy()
+    {
+        cmessage_center._instance.remove_handle(this);
+    }
 
     public void change_part(string part, int index)
     {
@@ -36,5 +46,32 @@ public class unit : MonoBehaviour
     {
         m_eye_shadow = res;
         Debug.Log(name + ": eye shadow " + res);
+    }
+
+    /// <summary>
+    /// "use_item": a lip gloss, eyebrow or eye shadow is put on (the lenses go through sys.use_item alone).
+    /// </summary>
+    void IMessage.message(s_message message)
+    {
+        if (message.m_type == "use_item")
+        {
+            s_t_item item = (s_t_item)message.m_object[0];
+            if (item.type == 15)
+            {
+                setLipGloss(item.res);
+            }
+            else if (item.type == 16)
+            {
+                setEyeBrow(item.res);
+            }
+            else if (item.type == 17)
+            {
+                setEyeShadow(item.res);
+            }
+        }
+    }
+
+    void IMessage.net_message(s_net_message message)
+    {
     }
 }
