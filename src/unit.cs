@@ -59,6 +59,10 @@ public class unit : MonoBehaviour, IMessage
         change_part(part, int.Parse(res.Substring(part.Length)));
     }
 
+    /// <summary>
+    /// The dress messages, and "use_item": a lip gloss, eyebrow or eye shadow is put on (the lenses
+    /// go through sys.use_item alone).
+    /// </summary>
     void IMessage.message(s_message message)
     {
         if (message.m_type == "start_Undate_Dress" || message.m_type == "stop_Undate_Dress")
@@ -77,6 +81,22 @@ public class unit : MonoBehaviour, IMessage
                 {
                     wear(game_data._instance.get_t_item(game_player._instance.get_value_int("sz_" + type)).res);
                 }
+            }
+        }
+        else if (message.m_type == "use_item")
+        {
+            s_t_item item = (s_t_item)message.m_object[0];
+            if (item.type == 15)
+            {
+                setLipGloss(item.res);
+            }
+            else if (item.type == 16)
+            {
+                setEyeBrow(item.res);
+            }
+            else if (item.type == 17)
+            {
+                setEyeShadow(item.res);
             }
         }
     }
