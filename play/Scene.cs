@@ -74,7 +74,7 @@ public static class Scene
 
     /// <summary>The photo camera is the character camera's moving object; the director's player is the girl; the sky's
     /// root and the pose gallery's grid and tabs are shown; a pose pad shows its point, and the face pad holds the
-    /// eight expression faces beside its point.</summary>
+    /// eight expression faces beside its point; the reward boxes, gift list and chest as below.</summary>
     static void Wire(Component script)
     {
         if (script is CharacterCameraCtrl cam)
@@ -90,6 +90,25 @@ public static class Scene
         }
         if (script is body_mode_x || script is body_mode_yz || script is head_mode || script is face_mode)
             ((GameObject)script.GetType().GetField("m_point").GetValue(script)).SetActive(true);
+        // The reward boxes sit under RandomRewardManager, which moves them with the main GUI; their roots and the gift
+        // list's grid are shown; the chest's coin drops and flies to the level bar.
+        if (script is RandomRewardManager rewards)
+        {
+            RandomReward_gui._instance.transform.SetParent(rewards.transform);
+            rewards.m_RandomReward = RandomReward_gui._instance.gameObject;
+        }
+        if (script is RandomReward_gui boxes)
+            foreach (GameObject root in new[] { boxes.DiaRoot, boxes.GoodRoot, boxes.GoodSuperRoot })
+                root.SetActive(true);
+        if (script is GiftManagerPage gifts)
+            gifts.m_GiftsGUI.m_root.SetActive(true);
+        if (script is GoodSuperRandom chest)
+        {
+            chest.m_good.AddComponent<ItemDrop>();
+            FlyToTheTarget fly = chest.m_good.AddComponent<FlyToTheTarget>();
+            fly.enabled = false;
+            fly.pointB = TrainMainPage._instance.m_feel.transform;
+        }
         if (script is face_mode pad)
             for (int i = 0; i < 8; i++)
             {

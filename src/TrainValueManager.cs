@@ -14,11 +14,12 @@ public class TrainValueManager : MonoBehaviour
 
     public int GetValue(TrainValueTag tag)
     {
-        return 0;
+        return PlayerPrefs.GetInt("TrainValue" + tag);
     }
 
     public void AddValue(int value, TrainValueTag tag, int arg = 0)
     {
+        PlayerPrefs.SetInt("TrainValue" + tag, GetValue(tag) + value);
     }
 
     public void RunTimeCleanlinessValue()

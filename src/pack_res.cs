@@ -54,7 +54,7 @@ public class pack_res : MonoBehaviour
 
     /// <summary>
     /// NGUI's click on the cell. Recharge items go to the app store, whose payment posts
-    /// "recharge2"; the others open the buy dialog on the cell's page.
+    /// "recharge2"; a gift is chosen with "gift_selected"; the others open the buy dialog on the cell's page.
     /// </summary>
     void OnClick()
     {
@@ -72,6 +72,12 @@ public class pack_res : MonoBehaviour
                     msg.m_ints.Add(id);
                     cmessage_center._instance.add_message(msg);
                 });
+                break;
+            case 23:
+                s_message gift = new s_message();
+                gift.m_type = "gift_selected";
+                gift.m_ints.Add(m_item.id);
+                cmessage_center._instance.add_message(gift);
                 break;
             default:
                 ShopManager._instance.OpenBuyDialog(m_item, transform.parent.parent.gameObject);
