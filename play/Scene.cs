@@ -64,19 +64,24 @@ public static class Scene
                     ((GameObject)type.GetField(page.field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(script)).AddComponent(page.page);
             Wire(script);
         }
-        // The scene keeps the shop's item grid shown; the placeholder rule starts a GameObject field hidden.
-        ShopManager._instance.m_shop.m_root.SetActive(true);
         Host.Frame();
         ManagerCtrl._instance.GameOrder();
         BehaviorManager._instance.StartBehavior();
         BehaviorManager._instance.StartUpdateBehavior();
     }
 
-    /// <summary>The photo camera is the character camera's moving object; the director's player is the girl; the sky's
-    /// root and the pose gallery's grid and tabs are shown; a pose pad shows its point, and the face pad holds the
-    /// eight expression faces beside its point; the reward boxes, gift list and chest as below.</summary>
+    /// <summary>What the scene holds beyond the placeholder rule, which starts GameObject fields hidden: the main page's
+    /// date labels and level bar and the shop's item grid are parts of their screens, shown; the photo camera is the
+    /// character camera's moving object; the director's player is the girl; the sky's root and the pose gallery's grid
+    /// and tabs are shown; a pose pad shows its point, and the face pad holds the eight expression faces beside its
+    /// point.</summary>
     static void Wire(Component script)
     {
+        if (script is TrainMainPage main)
+            foreach (GameObject part in new[] { main.m_guiDay, main.m_guiMonth, main.m_feel })
+                part.SetActive(true);
+        if (script is ShopManager shop)
+            shop.m_shop.m_root.SetActive(true);
         if (script is CharacterCameraCtrl cam)
             cam.m_cam = cam.m_PhotoCamera.gameObject;
         if (script is PlayDirectorSwitchCamera switcher)

@@ -12,6 +12,9 @@ public class TrainValueManager : MonoBehaviour
         _instance = this;
     }
 
+    /// <summary>
+    /// The saved value, key "TrainValue" + tag (e.g. "TrainValueGoodFeeling").
+    /// </summary>
     public int GetValue(TrainValueTag tag)
     {
         return PlayerPrefs.GetInt("TrainValue" + tag);
