@@ -1,0 +1,149 @@
+// Gifts and reward boxes on a stage-4 save at 11:30, where the hobby task runs the free activity (schedule type 11).
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class GiftTests : GameTest
+{
+    static void StartAt1130(params object[] prefs) =>
+        Start(new object[] { "NewTrainGameInitValue", 4, "game_time", 41400, "now_task_id", 5, "now_action_name", "game,sofa_rest",
+            "now_schedule_type", 11 }.Concat(prefs).ToArray());
+
+    static GiftsGui List => GiftManagerPage._instance.m_GiftsGUI;
+
+    static void ChooseGift(string id)
+    {
+        Wait(1);
+        Host.Send(TrainMainPage._instance.gameObject, "click", new GameObject("bt_grft"));
+        Wait(0.5f);
+        Host.Send(List.m_root.transform.Find(id).gameObject, "OnClick", null);
+        Wait(0.5f);
+    }
+
+    static int[] Nums(GameObject root) => root.GetComponentsInChildren<RandomReward>().Select(b => b.num).ToArray();
+
+    static RandomReward Box(GameObject root) => root.GetComponentInChildren<RandomReward>();
+
+    static string Label(GameObject obj, string path) => obj.transform.Find(path).GetComponent<UILabel>().text;
+
+    [Fact]
+    public void AGiftIsPaidPlaysItsSceneGivesASuperRewardWhoseChestPaysAndIsOnceADay()
+    {
+        StartAt1130("dia", 100);
+        ChooseGift("230002");
+        Assert.Equal(60, game_player._instance.get_dia());
+        Assert.Equal("Start_Hostel,gift_bear", director._instance.m_scene);
+        Assert.True(PlayerPrefs.HasKey("Gift_CoolDown"));
+        Transform super = RandomReward_gui._instance.GoodSuperRoot.transform;
+        Assert.Equal(1, super.childCount);
+        Wait(6.5f);
+        Assert.False(List.gameObject.activeSelf);
+        Assert.True(TrainMainPage._instance.m_gui.activeSelf);
+        Assert.Equal("60", TrainMainPage._instance.m_dia.text);
+
+        Host.Send(TrainMainPage._instance.gameObject, "click", new GameObject("bt_grft"));
+        Wait(0.5f);
+        Assert.Equal("You already gave me a gift today. Thank you!", Label(Host.FindInScene<PromptPage>().gameObject, "m_Speak"));
+
+        Host.Send(RandomReward_gui._instance.gameObject, "OnClick", super.GetChild(0).gameObject);
+        Wait(4);
+        Host.Send(GoodSuperRandom._instance.gameObject, "select", new GameObject("AddGood"));
+        Wait(3.1f);
+        Assert.Equal(0, super.childCount);
+        Assert.InRange(TrainValueManager._instance.GetValue(TrainValueTag.GoodFeeling), 20, 30);
+        Assert.StartsWith(TrainValueManager._instance.GetValue(TrainValueTag.GoodFeeling) + " / 50", Label(TrainMainPage._instance.m_feel, "BG/experience"));
+    }
+
+    [Fact]
+    public void TooFewDiamondsOfferRechargeAndCancelReturnsToTheList()
+    {
+        StartAt1130("dia", 10);
+        ChooseGift("230001");
+        Assert.Equal(10, game_player._instance.get_dia());
+        Assert.False(PlayerPrefs.HasKey("IsThereTodayGift"));
+        Assert.Equal(0, RandomReward_gui._instance.GoodSuperRoot.transform.childCount);
+        Assert.False(List.gameObject.activeSelf);
+        Host.Send(sys._instance.gameObject, "click", sys._instance.transform.Find("select_dialog/bt_no").gameObject);
+        Wait(0.5f);
+        Assert.True(List.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void AGiftWithoutAGroupAndSceneTakesTheDiamondsAndGivesNothingElse()
+    {
+        StartAt1130("dia", 100);
+        game_data._instance.get_t_item(230001).value_0 = "flowers";
+        ChooseGift("230001");
+        Assert.Equal(80, game_player._instance.get_dia());
+        Assert.Equal("Start_Hostel,GiveGift", director._instance.m_scene);
+        Assert.False(PlayerPrefs.HasKey("IsThereTodayGift"));
+        Assert.Equal(0, RandomReward_gui._instance.GoodSuperRoot.transform.childCount);
+    }
+
+    [Fact]
+    public void BoxesFromTheTimeAwayGrowPayAndOutlastAPause()
+    {
+        StartAt1130("dia", 100, "GameRewardDia", 5, "GameRewardGood", 100,
+            "world_time", ((ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 10000).ToString());
+        RandomReward_gui boxes = RandomReward_gui._instance;
+        Wait(1);
+        Assert.Equal(new[] { 6 }, Nums(boxes.DiaRoot));
+        Assert.Equal(new[] { 110 }, Nums(boxes.GoodRoot));
+        Wait(15);
+        Assert.Equal(new[] { 7 }, Nums(boxes.DiaRoot));
+        Host.Send(Box(boxes.DiaRoot).gameObject, "select", new GameObject("AddDia"));
+        Assert.Equal(107, game_player._instance.get_dia());
+        Wait(4);
+        Assert.Empty(Nums(boxes.DiaRoot));
+
+        int good = Box(boxes.GoodRoot).num;
+        Assert.True(good > 110);
+        Host.Pause(true);
+        Assert.Equal(good, PlayerPrefs.GetInt("GameRewardGood"));
+
+        StartAt1130("GameRewardGood", good);
+        Wait(1);
+        Assert.Equal(new[] { good }, Nums(RandomReward_gui._instance.GoodRoot));
+        Host.Send(Box(RandomReward_gui._instance.GoodRoot).gameObject, "select", new GameObject("AddGood"));
+        Wait(3.1f);
+        Assert.Equal(good, TrainValueManager._instance.GetValue(TrainValueTag.GoodFeeling));
+        Assert.Equal("1", Label(TrainMainPage._instance.m_feel, "BG/lever"));
+    }
+
+    [Fact]
+    public void SavedTotalsAndTheMinimumTimeSplitIntoFullBoxesAndARest()
+    {
+        StartAt1130("GameRewardDia", 125, "GameRewardGood", 1500);
+        Wait(1);
+        Assert.Equal(new[] { 40, 40, 6 }, Nums(RandomReward_gui._instance.DiaRoot));
+        Assert.Equal(new[] { 600, 600, 300 }, Nums(RandomReward_gui._instance.GoodRoot));
+        Assert.Equal(0, PlayerPrefs.GetInt("GameRewardDia"));
+        Assert.Equal(0, PlayerPrefs.GetInt("GameRewardGood"));
+    }
+
+    [Fact]
+    public void ANewDiamondBoxComesOnlyWhenTheBoxesAreFull()
+    {
+        StartAt1130("GameRewardDia", 59);
+        RandomReward_gui boxes = RandomReward_gui._instance;
+        Wait(30);
+        Assert.Equal(new[] { 40 }, Nums(boxes.DiaRoot));
+        Wait(1.5f);
+        Assert.Equal(new[] { 40, 1 }, Nums(boxes.DiaRoot));
+        boxes.AddGameReward(true);
+        Wait(16);
+        Assert.Equal(2, Nums(boxes.DiaRoot).Length);
+    }
+
+    [Fact]
+    public void GoodFeelingTextIsANumberOrARange()
+    {
+        StartAt1130();
+        MethodInfo add = typeof(GiftManagerPage).GetMethod("addGoogFeeling", BindingFlags.NonPublic | BindingFlags.Instance);
+        Assert.Equal(5, add.Invoke(GiftManagerPage._instance, new object[] { "5" }));
+        Assert.InRange((int)add.Invoke(GiftManagerPage._instance, new object[] { "10/12" }), 10, 11);
+        Assert.Throws<FormatException>(() => add.Invoke(GiftManagerPage._instance, BindingFlags.DoNotWrapExceptions, null, new object[] { "a" }, null));
+    }
+}
