@@ -102,6 +102,19 @@ public static class Scene
                 face.transform.SetParent(pad.m_point.transform.parent);
                 pad.m_faces.Add(face);
             }
+        // The wish page holds its tips; the calendar's day grid is six weeks of seven cells, each with its date label and
+        // a hidden today mark.
+        if (script is WishFood wish)
+            wish.m_Date.SetParent(wish.m_WishFoodPage.transform);
+        if (script is CalendarManager calendar)
+            for (int i = 0; i < 42; i++)
+            {
+                GameObject cell = new GameObject("day" + i), date = new GameObject("date"), mark = new GameObject("taday");
+                cell.transform.SetParent(calendar.m_calendarPage.GetComponent<CalendarPart>().m_dyasObj);
+                date.transform.SetParent(cell.transform);
+                mark.transform.SetParent(cell.transform);
+                mark.SetActive(false);
+            }
     }
 
     /// <summary>The scene's component of the script named, or null.</summary>

@@ -26,5 +26,10 @@ public class CalendarDaysData : MonoBehaviour
             transform.Find("taday").gameObject.SetActive(true);
             GetComponent<UISprite>().color = Color.gray;
         }
+        else
+        {
+            transform.Find("taday").gameObject.SetActive(false);
+            GetComponent<UISprite>().color = Color.white;
+        }
     }
 }
