@@ -1,5 +1,6 @@
 // The start: loads the scene as the game's loading step would, then reads the player's commands from standard input.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -77,22 +78,36 @@ public static class Program
         return Depth(script.transform, name) ?? script.transform.Find(name).gameObject;
     }
 
-    static GameObject Depth(Transform parent, string name)
+    static GameObject Depth(Transform parent, string name, bool shown = false)
     {
         foreach (Transform child in parent)
         {
+            if (shown && !child.gameObject.activeSelf)
+                continue;
             if (child.name == name)
                 return child.gameObject;
-            GameObject found = Depth(child, name);
+            GameObject found = Depth(child, name, shown);
             if (found != null)
                 return found;
         }
         return null;
     }
 
-    /// <summary>What NGUI does for a button: the method goes to the object's own script where it has one, else to the script's object.</summary>
+    static IEnumerable<Component> Shown(Transform obj, Type type)
+    {
+        if (!obj.gameObject.activeSelf)
+            return Enumerable.Empty<Component>();
+        return obj.gameObject.GetComponents<Component>().Where(type.IsInstanceOfType)
+            .Concat(obj.Cast<Transform>().SelectMany(child => Shown(child, type)));
+    }
+
+    /// <summary>What NGUI does for a button: the method goes to the object's own script where it has one, else to the script's object.
+    /// Of several objects holding the script (reward boxes, cells), the tap goes to the first shown one whose button shows.</summary>
     static void Click(Component script, string name, string method)
     {
+        Component shown = Host.Roots.SelectMany(root => Shown(root.transform, script.GetType()))
+            .FirstOrDefault(each => Depth(each.transform, name, true) != null);
+        script = shown ?? script;
         GameObject obj = Child(script, name);
         bool own = obj.GetComponents<Component>().Any(c => c.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance) != null);
         Host.Send(own ? obj : script.gameObject, method, obj);

@@ -107,8 +107,14 @@ public static class Scene
             rewards.m_RandomReward = RandomReward_gui._instance.gameObject;
         }
         if (script is RandomReward_gui boxes)
+        {
             foreach (GameObject root in new[] { boxes.DiaRoot, boxes.GoodRoot, boxes.GoodSuperRoot })
                 root.SetActive(true);
+            // The box prefab's red and green frames are its buttons.
+            RandomReward box = boxes.m_boothRes.AddComponent<RandomReward>();
+            box.m_Addgood.name = "AddGood";
+            box.m_Adddia.name = "AddDia";
+        }
         if (script is GiftManagerPage gifts)
             gifts.m_GiftsGUI.m_root.SetActive(true);
         if (script is GoodSuperRandom chest)
