@@ -82,6 +82,11 @@ public static class Scene
                 part.SetActive(true);
         if (script is ShopManager shop)
             shop.m_shop.m_root.SetActive(true);
+        // The collections' grids and their progress bars are parts of their pages, shown.
+        if (script is HoldingPageManager holding)
+            foreach (Component grid in new Component[] { holding.album_gui.GetComponent<Album_gui>(), holding.showroom_gui.GetComponent<Showroom_gui>(), holding.gift_gui.GetComponent<Gift_gui>() })
+                foreach (string part in new[] { "m_root", "m_schedule", "m_scheduleNum" })
+                    ((GameObject)grid.GetType().GetField(part).GetValue(grid)).SetActive(true);
         if (script is CharacterCameraCtrl cam)
             cam.m_cam = cam.m_PhotoCamera.gameObject;
         if (script is PlayDirectorSwitchCamera switcher)

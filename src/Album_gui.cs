@@ -113,6 +113,19 @@ public class Album_gui : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// The photos in view load their images when the list is shown and when it scrolls.
+    /// </summary>
+    void Update()
+    {
+        if (UpdatePhotoEvent != null && (isUpdate || pos != m_root.transform.localPosition.y))
+        {
+            isUpdate = false;
+            pos = m_root.transform.localPosition.y;
+            UpdatePhotoEvent(pos);
+        }
+    }
+
     void Start()
     {
         float viewWid = sys._instance.m_phoneViewWid;
@@ -176,12 +189,15 @@ public class Album_gui : MonoBehaviour
 
         // 需要实列化的列表
         List<s_t_value> item = game_data._instance.get_t_Album();
+        // The photos saved by the photo mode follow the unlocked entries.
+        filePaths.Clear();
+        LoadPhotoPath();
         //位置信息计算
         int mWhite = 0;
         int mHigh = 0;
         // Slots are added a full row at a time, so there can be more slots than items. Rows are
         // 245 units apart.
-        while (mHigh < item.Count)
+        while (mHigh < item.Count + filePaths.Count)
         {
 
             for (int j = 0; j < m_HmaxCount; j++)
@@ -217,6 +233,15 @@ public class Album_gui : MonoBehaviour
                 sys._instance.add_alpha_anim(tem, 0.6f, 0f, 1f, iNum * 0.1f);
             }
             iNum++;
+        }
+        for (int i = 0; i < filePaths.Count; i++)
+        {
+            GameObject tem = UnityEngine.Object.Instantiate(m_pack_res) as GameObject;
+            tem.transform.parent = m_root.transform;
+            tem.transform.localPosition = m_pos[iNum + i];
+            tem.SetActive(true);
+            tem.transform.GetComponent<AlbumShow>().InitData(filePaths[i], m_pos[iNum + i], m_photoSize);
+            UpdatePhotoEvent += tem.transform.GetComponent<AlbumShow>().ShowPhotoGui;
         }
         Resources.UnloadUnusedAssets();
         // The progress bar and the percentage show unlocked photos as a share of all album

@@ -205,8 +205,6 @@ public class HoldingPageManager : MonoBehaviour
             buy_gui.transform.Find("des_2").GetComponent<UILabel>().text = game_data._instance.get_explain_language(item.text);
             buy_gui.transform.Find("icon").GetComponent<UITexture>().mainTexture = Resources.Load("ui/icon/" + item.icon) as Texture;
 
-            buy_gui.transform.Find("des_2").GetComponent<UILabel>().text = game_data._instance.get_t_language("label_confirmToUnlock02");
-
         }
 
         buy_gui.SetActive(true);

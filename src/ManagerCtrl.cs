@@ -128,8 +128,8 @@ public class ManagerCtrl : MonoBehaviour
 		}
 	}
 	/// <summary>
-	/// Returns true when a "produce" item is pending, so GameOrder skips StartGame. The key is not
-	/// deleted here, so the grant repeats on every call while the key exists.
+	/// Returns true when a "produce" item is pending, so GameOrder skips StartGame. The gift scene's
+	/// StartGiftSharePage grants the item and deletes the key.
 	/// </summary>
 	public bool NewGifts()
 	{
@@ -138,7 +138,6 @@ public class ManagerCtrl : MonoBehaviour
 			string _key = "game,songli";
 			director._instance.play_director(_key);
 			
-			game_player._instance.add_item(PlayerPrefs.GetInt("produce"),1);
 			return true;	
 		}
 

@@ -10,6 +10,8 @@ public class pack_res : MonoBehaviour
 
     private s_t_item m_item;
 
+    private bool m_holding;
+
     public void init(int id, int index)
     {
         s_t_item item = game_data._instance.get_t_item(id);
@@ -18,17 +20,31 @@ public class pack_res : MonoBehaviour
 
     public void initGift(s_t_item item, int index, bool isLock)
     {
+        m_holding = true;
         show(item, game_player._instance.get_item_num(item.id.ToString()), isLock);
     }
 
     public void InitCompose(s_t_compose item, int index, bool isLock)
     {
+        m_holding = true;
         show(item.id.ToString(), game_data._instance.get_t_language(item.key), 0, false, game_player._instance.get_Behavior_num(item.id.ToString()), isLock);
     }
 
     public void InitNewbieGuide(int id)
     {
         init(id, 0);
+    }
+
+    /// <summary>
+    /// The collections' cells (initGift, InitCompose) are HoldingPageManager's buttons: their icon sends it the click,
+    /// and it reads the cell's name and lock from the icon's parent.
+    /// </summary>
+    void click(GameObject obj)
+    {
+        if (m_holding)
+        {
+            HoldingPageManager._instance.SendMessage("click", transform.Find("icon").gameObject);
+        }
     }
 
     void show(s_t_item item, int num, bool isLock)
