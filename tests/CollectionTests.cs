@@ -7,17 +7,7 @@ using Xunit;
 
 public class CollectionTests : GameTest
 {
-    class Bus : IMessage
-    {
-        public readonly List<string> Played = new List<string>();
-        public Bus() { cmessage_center._instance.add_handle(this); }
-        public void message(s_message message) { if (message.m_type == "play_director") Played.Add(string.Join(",", message.m_string.ToArray())); }
-        public void net_message(s_net_message message) { }
-    }
-
     static HoldingPageManager Holding => HoldingPageManager._instance;
-
-    static void Click(Component script, string name, string method = "click") => Host.Send(script.gameObject, method, new GameObject(name));
 
     static List<string> Names(Transform parent) => parent.Cast<Transform>().Select(t => t.name).ToList();
 
@@ -58,7 +48,7 @@ public class CollectionTests : GameTest
         Bus bus = new Bus();
         Host.Send(Holding.memories_gui, "select", view.Find("2/memory,first_walk").gameObject);
         Wait(8);
-        Assert.Contains("memory,first_walk", bus.Played);
+        Assert.Contains("memory,first_walk", bus.Sent("play_director"));
         Assert.False(Holding.memories_gui.activeSelf);
         Assert.True(TrainMainPage._instance.m_gui.activeSelf);
     }

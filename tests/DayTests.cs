@@ -8,16 +8,6 @@ using Xunit;
 
 public class DayTests : GameTest
 {
-    /// <summary>A handler on the game's message bus that keeps what it is sent.</summary>
-    class Bus : IMessage
-    {
-        public readonly List<s_message> Got = new List<s_message>();
-        public Bus() { cmessage_center._instance.add_handle(this); }
-        public void message(s_message message) { Got.Add(message); }
-        public void net_message(s_net_message message) { }
-        public string[] Sent(string type) => Got.Where(m => m.m_type == type).Select(m => string.Join(",", m.m_string.ToArray())).ToArray();
-    }
-
     static string HoursAgo(double hours) => ((ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - (ulong)(hours * 3600000)).ToString();
 
     static void StartDay(int gameTime, params object[] prefs) =>

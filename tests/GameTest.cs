@@ -1,5 +1,6 @@
 // Starts the game as play/ does, on a fresh save in a temporary prefs file, one test at a time.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -32,4 +33,17 @@ public abstract class GameTest
     }
 
     protected static void Wait(float seconds) => Host.Advance(seconds);
+
+    /// <summary>A tap on the button named, as NGUI sends it to the script's object.</summary>
+    protected static void Click(Component script, string name, string method = "click") => Host.Send(script.gameObject, method, new GameObject(name));
+
+    /// <summary>A handler on the game's message bus that keeps what it is sent.</summary>
+    protected class Bus : IMessage
+    {
+        public readonly List<s_message> Got = new List<s_message>();
+        public Bus() { cmessage_center._instance.add_handle(this); }
+        public void message(s_message message) { Got.Add(message); }
+        public void net_message(s_net_message message) { }
+        public string[] Sent(string type) => Got.Where(m => m.m_type == type).Select(m => string.Join(",", m.m_string.ToArray())).ToArray();
+    }
 }

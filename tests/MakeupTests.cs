@@ -6,7 +6,6 @@ using Xunit;
 
 public class MakeupTests : GameTest
 {
-    static void Click(Component script, string name, string method = "click") => Host.Send(script.gameObject, method, new GameObject(name));
 
     static Component Find(string script) => Scene.Find(script);
 

@@ -5,7 +5,6 @@ using Xunit;
 
 public class ShopTests : GameTest
 {
-    static void Click(Component script, string name, string method = "click") => Host.Send(script.gameObject, method, new GameObject(name));
 
     static List<string> Cells(GameObject root) => root.transform.Cast<Transform>().Select(t => t.name).ToList();
 

@@ -8,7 +8,6 @@ using Xunit;
 
 public class WishCalendarTests : GameTest
 {
-    static void Click(Component script, string name, string method = "click") => Host.Send(script.gameObject, method, new GameObject(name));
 
     static void StartDay(int gameTime, params object[] prefs) =>
         Start(new object[] { "NewTrainGameInitValue", 4, "game_time", gameTime,
