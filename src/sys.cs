@@ -6,8 +6,8 @@ using System.Text;
 using UnityEngine;
 
 /// <summary>
-/// Scene utilities: UI tweens, sound, the prompt and the two-button dialog (children "prompt" and
-/// "select_dialog"), pointer input, the phone view size and the share-code codec.
+/// Scene utilities: UI tweens, sound, the prompt (child "prompt"), the two-button dialog (through
+/// select_dialog_box), pointer input, the phone view size and the share-code codec.
 /// </summary>
 public class sys : MonoBehaviour
 {
@@ -15,9 +15,6 @@ public class sys : MonoBehaviour
 
     public float m_phoneViewWid;
     public float m_phoneViewHegith;
-
-    private s_message m_select_yes;
-    private s_message m_select_no;
 
     void Awake()
     {
@@ -106,32 +103,17 @@ public class sys : MonoBehaviour
     }
 
     /// <summary>
-    /// Two-button dialog: bt_yes posts message0, bt_no posts message1 (see click).
+    /// Two-button dialog: select_dialog_box shows it ("show_select_dialog"); its first button posts
+    /// message0, the second message1.
     /// </summary>
     public void Select_dialog_box(string title, string text, string button0, string button1, s_message message0, s_message message1, object arg6, object arg7, bool flag)
     {
-        Transform dialog = transform.Find("select_dialog");
-        dialog.Find("title").GetComponent<UILabel>().text = title;
-        dialog.Find("text").GetComponent<UILabel>().text = text;
-        dialog.Find("bt_yes/button0").GetComponent<UILabel>().text = button0;
-        dialog.Find("bt_no/button1").GetComponent<UILabel>().text = button1;
-        m_select_yes = message0;
-        m_select_no = message1;
-        dialog.gameObject.SetActive(true);
-    }
-
-    void click(GameObject obj)
-    {
-        if (obj.name != "bt_yes" && obj.name != "bt_no")
-        {
-            return;
-        }
-        s_message message = obj.name == "bt_yes" ? m_select_yes : m_select_no;
-        transform.Find("select_dialog").gameObject.SetActive(false);
-        if (message != null && !string.IsNullOrEmpty(message.m_type))
-        {
-            cmessage_center._instance.add_message(message);
-        }
+        s_message message = new s_message();
+        message.m_type = "show_select_dialog";
+        message.m_string.AddRange(new string[] { title, text, button0, button1 });
+        message.m_object.Add(message0);
+        message.m_object.Add(message1);
+        cmessage_center._instance.add_message(message);
     }
 
     public void remove_child(GameObject parent)

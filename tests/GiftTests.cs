@@ -65,7 +65,7 @@ public class GiftTests : GameTest
         Assert.False(PlayerPrefs.HasKey("IsThereTodayGift"));
         Assert.Equal(0, RandomReward_gui._instance.GoodSuperRoot.transform.childCount);
         Assert.False(List.gameObject.activeSelf);
-        Host.Send(sys._instance.gameObject, "click", sys._instance.transform.Find("select_dialog/bt_no").gameObject);
+        Host.Send(select_dialog_box._instance.gameObject, "click", select_dialog_box._instance.transform.Find("dialog/button1").gameObject);
         Wait(0.5f);
         Assert.True(List.gameObject.activeSelf);
     }

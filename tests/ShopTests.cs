@@ -49,7 +49,7 @@ public class ShopTests : GameTest
         Buy("200001");
         Assert.Equal(5, game_player._instance.get_dia());
         Assert.Equal(0, game_player._instance.get_item_num("200001"));
-        Assert.True(sys._instance.transform.Find("select_dialog").gameObject.activeSelf);
+        Assert.True(select_dialog_box._instance.transform.Find("dialog").gameObject.activeSelf);
     }
 
     [Fact]
