@@ -20,7 +20,9 @@ public static class Program
                 continue;
             if (words[0] == "quit")
                 break;
-            Run(words, line);
+            // A command that throws prints its message, and the next command runs.
+            try { Run(words, line); }
+            catch (Exception e) { Console.WriteLine((e is TargetInvocationException && e.InnerException != null ? e.InnerException : e).Message); }
         }
         Host.Quit();
     }
@@ -113,10 +115,10 @@ public static class Program
         Host.Send(own ? obj : script.gameObject, method, obj);
     }
 
-    /// <summary>What an NGUI EventDelegate with one parameter does.</summary>
+    /// <summary>What an NGUI EventDelegate with one parameter does: a public method of the script, static ones too.</summary>
     static void Call(Component script, string name, string value)
     {
-        MethodInfo method = script.GetType().GetMethod(name, BindingFlags.Public | BindingFlags.Instance);
+        MethodInfo method = script.GetType().GetMethod(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static);
         if (method == null)
         {
             Console.WriteLine("unknown method: " + name);

@@ -105,7 +105,7 @@ public static class Scene
         if (script is body_mode_x || script is body_mode_yz || script is head_mode || script is face_mode)
             ((GameObject)script.GetType().GetField("m_point").GetValue(script)).SetActive(true);
         // The reward boxes sit under RandomRewardManager, which moves them with the main GUI; their roots and the gift
-        // list's grid are shown; the chest's coin drops and flies to the level bar.
+        // list's grid are shown.
         if (script is RandomRewardManager rewards)
         {
             RandomReward_gui._instance.transform.SetParent(rewards.transform);
@@ -119,16 +119,14 @@ public static class Scene
             RandomReward box = boxes.m_boothRes.AddComponent<RandomReward>();
             box.m_Addgood.name = "AddGood";
             box.m_Adddia.name = "AddDia";
+            // Its coins drop and fly: the affection coin to the level bar, the diamond coin to the diamond count.
+            Coin(box.m_good, TrainMainPage._instance.m_feel.transform, false);
+            Coin(box.m_dia, TrainMainPage._instance.m_dia.transform, true);
         }
         if (script is GiftManagerPage gifts)
             gifts.m_GiftsGUI.m_root.SetActive(true);
         if (script is GoodSuperRandom chest)
-        {
-            chest.m_good.AddComponent<ItemDrop>();
-            FlyToTheTarget fly = chest.m_good.AddComponent<FlyToTheTarget>();
-            fly.enabled = false;
-            fly.pointB = TrainMainPage._instance.m_feel.transform;
-        }
+            Coin(chest.m_good, TrainMainPage._instance.m_feel.transform, false);
         if (script is face_mode pad)
             for (int i = 0; i < 8; i++)
             {
@@ -159,6 +157,16 @@ public static class Scene
                 mark.transform.SetParent(cell.transform);
                 mark.SetActive(false);
             }
+    }
+
+    /// <summary>A reward coin: it drops, then flies to the target, where the main page refreshes the diamonds or the level.</summary>
+    static void Coin(GameObject coin, Transform target, bool isdia)
+    {
+        coin.AddComponent<ItemDrop>();
+        FlyToTheTarget fly = coin.AddComponent<FlyToTheTarget>();
+        fly.enabled = false;
+        fly.pointB = target;
+        fly.isdia = isdia;
     }
 
     /// <summary>The scene's component of the script named, or null.</summary>

@@ -14,6 +14,13 @@ public abstract class GameTest
     /// <summary>Loads the scene on a save holding the given prefs ("key", int or string value, ...).</summary>
     protected static void Start(params object[] prefs)
     {
+        Fresh(prefs);
+        Scene.Load();
+    }
+
+    /// <summary>A fresh save holding the given prefs, with no scene loaded yet.</summary>
+    protected static void Fresh(params object[] prefs)
+    {
         string file = Path.GetTempFileName();
         Environment.SetEnvironmentVariable("GAME_PREFS", file);
         foreach (Type type in typeof(ManagerCtrl).Assembly.GetTypes())
@@ -29,7 +36,6 @@ public abstract class GameTest
             else
                 PlayerPrefs.SetString((string)prefs[i], (string)prefs[i + 1]);
         }
-        Scene.Load();
     }
 
     protected static void Wait(float seconds) => Host.Advance(seconds);

@@ -97,6 +97,7 @@ public class GiftTests : GameTest
         Assert.Equal(107, game_player._instance.get_dia());
         Wait(4);
         Assert.Empty(Nums(boxes.DiaRoot));
+        Assert.Equal("107", TrainMainPage._instance.m_dia.text);
 
         int good = Box(boxes.GoodRoot).num;
         Assert.True(good > 110);
