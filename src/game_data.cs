@@ -165,12 +165,12 @@ public class game_data : MonoBehaviour
     }
 
     /// <summary>
-    /// The text of a key; a missing key is its own text.
+    /// The text of a key; a missing key is its own text, and a null key has none.
     /// </summary>
     public string get_t_language(string key)
     {
         string text;
-        return m_language.TryGetValue(key, out text) ? text : key;
+        return key == null ? "" : m_language.TryGetValue(key, out text) ? text : key;
     }
 
     /// <summary>

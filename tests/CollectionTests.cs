@@ -1,6 +1,7 @@
 // The collections: the select page behind bt_memory, memories, the album and its new-photo popup, the showroom, and
 // the produced gift's scene, on a stage-4 save.
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -54,7 +55,7 @@ public class CollectionTests : GameTest
     }
 
     [Fact]
-    public void AnAlbumActivityShowsItsNewPhotoOnceAndTheAlbumListsItWithItsDay()
+    public void AnAlbumActivityShowsItsNewPhotoOnceAndTheAlbumListsItWithItsDayAndASavedPhotoWithNoText()
     {
         Start("NewTrainGameInitValue", 4, "game_time", 57600);
         Wait(3);
@@ -67,12 +68,20 @@ public class CollectionTests : GameTest
         ManagerCtrl._instance.m_schedule.now_schedule();
         Wait(3);
         Assert.False(popup.gameObject.activeSelf);
+        string file = "/sdcard/DCIM/Girl/Girl_1999-01-02_test.png";
+        Directory.CreateDirectory(Path.GetDirectoryName(file));
+        File.WriteAllBytes(file, new Texture2D(4, 3).EncodeToPNG());
 
         Click(TrainMainPage._instance, "bt_memory");
         Click(Holding, "album_gui", "select");
-        Transform cell = Holding.album_gui.GetComponent<Album_gui>().m_root.transform.Find("2");
+        File.Delete(file);
+        Transform root = Holding.album_gui.GetComponent<Album_gui>().m_root.transform, cell = root.Find("2");
         Assert.Equal(ManagerCtrl._instance.GetGameDate(day).ToString("yyyy/MM/dd"), cell.GetComponent<AlbumShow>().m_time.text);
         Assert.False(cell.GetComponent<AlbumShow>().m_Mask.activeSelf);
+        Click(root.GetComponentsInChildren<AlbumShow>().Single(photo => photo.m_time.text == "1999/01/02"), "m_pack_res(Clone)");
+        Assert.True(popup.gameObject.activeSelf);
+        Assert.Equal("", popup.m_data.text);
+        Assert.False(popup.m_lock.activeSelf);
     }
 
     [Fact]
