@@ -440,7 +440,9 @@ public class BehaviorManager : MonoBehaviour, IMessage
 
     /// <summary>
     /// Called each tick with the elapsed time; when the countdown drops below zero it unlocks
-    /// behaviour and clears the saved animation.
+    /// behaviour and clears the saved animation. An action whose key was deleted (a fixed-time
+    /// behaviour, a resumed action) still runs out: a fixed code is kept, so its slot does not
+    /// start it again.
     /// </summary>
     void AllowUpdateAction(long time)
     {
@@ -469,6 +471,12 @@ public class BehaviorManager : MonoBehaviour, IMessage
                     ManagerCtrl._instance.StartGame();
                 }
             }
+        }
+        else if (!isUpdateBehavior && (leftTime -= (int)time) < 0)
+        {
+            isUpdateBehavior = true;
+            if (currentBehavior == 16)
+                currentBehavior = 0;
         }
 
     }

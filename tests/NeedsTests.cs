@@ -28,11 +28,14 @@ public class NeedsTests : GameTest
         Assert.Equal("game,sofa_rest", director._instance.m_scene);
         Assert.Equal("game,sofa_rest/60", PlayerPrefs.GetString("LastUnfinishedAnimation"));
 
-        Start("NewTrainGameInitValue", 4, "virtualGmaeTime", Clock(15, 0), "LastUnfinishedAnimation", "game,sofa_rest/60", "last_game_time", Ago(20));
+        Start("NewTrainGameInitValue", 4, "virtualGmaeTime", Clock(15, 0), "LastUnfinishedAnimation", "game,sofa_rest/60", "last_game_time", Ago(20),
+            "item_300001", 1);
         Assert.Equal("game,sofa_rest/40", PlayerPrefs.GetString("LastUnfinishedAnimation"));
         Wait(11);
         Assert.Equal("game,sofa_rest", director._instance.m_scene);
         Assert.False(PlayerPrefs.HasKey("LastUnfinishedAnimation"));
+        Wait(50);
+        Assert.Equal("game,sofa_rest/60", PlayerPrefs.GetString("LastUnfinishedAnimation"));
     }
 
     [Fact]
@@ -47,6 +50,21 @@ public class NeedsTests : GameTest
         Assert.Equal(20, Value(TrainValueTag.Thirst));
         Assert.Equal("game,eat_toast", director._instance.m_scene);
         Assert.Equal("game,eat_toast/20", PlayerPrefs.GetString("LastUnfinishedAnimation"));
+    }
+
+    [Fact]
+    public void AfterTheMealTimeSheDrinksOnceTheMealHasRunOut()
+    {
+        Start("NewTrainGameInitValue", 4, "virtualGmaeTime", Clock(13, 0), "TrainValueHunger", 30, "TrainValueThirst", 30,
+            "item_220001", 1, "item_210001", 1);
+        Wait(11);
+        Assert.Equal(80, Value(TrainValueTag.Hunger));
+        PlayerPrefs.SetString("virtualGmaeTime", Clock(15, 0));
+        Wait(20);
+        Assert.Equal(1, Items(210001));
+        Wait(10);
+        Assert.Equal(0, Items(210001));
+        Assert.Equal(80, Value(TrainValueTag.Thirst));
     }
 
     [Fact]
