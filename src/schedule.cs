@@ -168,6 +168,13 @@ public class schedule : MonoBehaviour
         float event_time = 1 * 60f * 60f;
         float game_time = time;
 
+        //相同的不要换
+        // Checked before the rows are filtered by what is owned, so an activity already paid for
+        // is kept even when its last unit was the one paid.
+        if (type == m_now_schedule.m_type) {
+            return true;
+        }
+
         //1.选出当前时间应该做的事情
         List<s_t_schedule> m_transacts = new List<s_t_schedule>();
         for (int i = 0; i < m_schedules.Count; i++) {
@@ -218,11 +225,6 @@ public class schedule : MonoBehaviour
                 }
             }
             return false;
-        }
-
-        //相同的不要换
-         if (type == m_now_schedule.m_type) {
-            return true;
         }
 
         // Types 5, 6 and 8 are offered to EnjoyFood first; if its choice has a nonzero first cost

@@ -77,6 +77,14 @@ public class DayTests : GameTest
     }
 
     [Fact]
+    public void CatchUpInsideATaskKeepsItsActivityPaidWithItsLastUnit()
+    {
+        StartDay(31800, "now_task_id", 2, "world_time", HoursAgo(1 / 3.0), "item_220001", 1, "WishFoodID", 220002);
+        Assert.InRange(PlayerPrefs.GetInt("game_time"), 35400, 35406);
+        Assert.Equal(0, PlayerPrefs.GetInt("item_220001"));
+    }
+
+    [Fact]
     public void CatchUpAcrossMidnightStartsANewDay()
     {
         StartDay(82800, "now_task_id", 14, "world_time", HoursAgo(2), "IsThereTodayGift", 1, "SuperRewardNum", 2);
