@@ -165,25 +165,19 @@ public class ManagerCtrl : MonoBehaviour
 		}));
 
 
-		// The schedule clock is paused for the whole gift flow; EndGiftsBehavior restarts it.
+		// The schedule clock and the behaviour ticks are held for the whole gift flow;
+		// EndGiftsBehavior releases them. BehaviorManager posts the gift scene.
 		StopTimeUpdate();
 
-		s_message message  = new s_message();
-		message.m_type  = "play_director";
-		message.m_string.Add("Start_Hostel");
-		message.m_string.Add("GiveGift");		
-		cmessage_center._instance.add_message(message);
+		BehaviorManager._instance.StartGiftsBehavior();
 	}
 
 	public void EndGiftsBehavior()
 	{		
 		m_schedule.StartUpdateTime();
 
-		StartCoroutine(_instance.DelayFunc(1f,()=>
-		{		
-			main_gui._instance.OpenMainVive();	
-		}));
-
+		// BehaviorManager opens the main view a second later.
+		BehaviorManager._instance.EndGiftsBehavior();
 	}
 
 	/// <summary>

@@ -48,14 +48,14 @@ public class director : MonoBehaviour, IMessage
     }
 
     /// <summary>
-    /// A new scene takes the place of the current one: steps of the old one still waiting are
-    /// dropped. A scene with no steps is an animation only.
+    /// A new scene takes the place of the current one; steps of the old one still waiting are
+    /// posted all the same, so a scene's step that hands the view back is not lost. A scene with
+    /// no steps is an animation only.
     /// </summary>
     public void play_director(string key)
     {
         Debug.Log("director: " + key);
         m_scene = key;
-        StopAllCoroutines();
         for (int i = 0; i < m_steps.get_y(); i++)
         {
             if (m_steps.get(0, i) + "," + m_steps.get(1, i) == key)

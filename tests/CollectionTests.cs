@@ -38,7 +38,8 @@ public class CollectionTests : GameTest
     public void AMemoryUnlocksAtItsThresholdAndReplaysItsSceneBackToTheMainView()
     {
         Start("NewTrainGameInitValue", 4, "TrainValueGoodFeeling", 100);
-        Wait(2);
+        // The memory scene runs over the behaviour tick at 10 s, which plays the sleep of the virtual 06:00.
+        Wait(8);
         Click(TrainMainPage._instance, "bt_memory");
         Click(Holding, "memories_gui", "select");
         Transform view = Holding.memories_gui.transform.Find("root/items_view");
@@ -52,6 +53,10 @@ public class CollectionTests : GameTest
         Assert.Contains("memory,first_walk", bus.Sent("play_director"));
         Assert.False(Holding.memories_gui.activeSelf);
         Assert.True(TrainMainPage._instance.m_gui.activeSelf);
+        Assert.Contains("game,shuijiao1", bus.Sent("play_director"));
+        int time = PlayerPrefs.GetInt("game_time");
+        Wait(21);
+        Assert.True(PlayerPrefs.GetInt("game_time") > time);
     }
 
     [Fact]

@@ -32,16 +32,22 @@ public class GiftTests : GameTest
     public void AGiftIsPaidPlaysItsSceneGivesASuperRewardWhoseChestPaysAndIsOnceADay()
     {
         StartAt1130("dia", 100);
+        // The gift scene runs over the behaviour tick at 10 s, whose fixed-time action (sleep at the virtual 06:00) is held.
+        Wait(7);
         ChooseGift("230002");
         Assert.Equal(60, game_player._instance.get_dia());
-        Assert.Equal("Start_Hostel,gift_bear", director._instance.m_scene);
         Assert.True(PlayerPrefs.HasKey("Gift_CoolDown"));
         Transform super = RandomReward_gui._instance.GoodSuperRoot.transform;
         Assert.Equal(1, super.childCount);
-        Wait(6.5f);
+        Wait(2);
+        Assert.Equal("Start_Hostel,gift_bear", director._instance.m_scene);
+        Wait(4.5f);
         Assert.False(List.gameObject.activeSelf);
         Assert.True(TrainMainPage._instance.m_gui.activeSelf);
         Assert.Equal("60", TrainMainPage._instance.m_dia.text);
+        int time = PlayerPrefs.GetInt("game_time");
+        Wait(21);
+        Assert.True(PlayerPrefs.GetInt("game_time") > time);
 
         Host.Send(TrainMainPage._instance.gameObject, "click", new GameObject("bt_grft"));
         Wait(0.5f);
