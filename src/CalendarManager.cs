@@ -21,9 +21,9 @@ public class CalendarManager : MonoBehaviour
     public GameObject OpenCalendarPage(GameObject CallTarget)
     {
         // The calling page is hidden while the calendar is open and shown again on close.
+        m_callTarget = CallTarget;
         if (CallTarget != null)
         {
-            m_callTarget = CallTarget;
             m_callTarget.SetActive(false);
         }
 

@@ -193,7 +193,7 @@ public class  FatigueManager: BasisValue {
                 }
             }
         }
-        else if (timeH >= 8)
+        else if (timeH >= 8 && timeH < 13)
         {
             if (timeH == 8 && timeM == 0)
             {

@@ -64,6 +64,7 @@ public class GameTimeManager : MonoBehaviour
         {
             // Restarts the 10 s cycle so no second update follows the resume update right away.
             countdown = 10;
+            virtuaTime = m_gameVirtualTime.GetVirtuaTime(timeCalculate);
             UpdateGameTime();
         }
     }

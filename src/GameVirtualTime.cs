@@ -59,6 +59,17 @@ public class GameVirtualTime
             hour--;
             minutes += 60;
         }
+        // A positive offset can carry the seconds and the minutes past 59.
+        if (second >= 60)
+        {
+            minutes++;
+            second -= 60;
+        }
+        if (minutes >= 60)
+        {
+            hour++;
+            minutes -= 60;
+        }
 
         hour += 24;//把unity 中设置的24小时制改为0到23小时
         hour %= 24;
@@ -111,6 +122,17 @@ public class GameVirtualTime
         {
             hour--;
             minutes += 60;
+        }
+        // A positive offset can carry the seconds and the minutes past 59.
+        if (second >= 60)
+        {
+            minutes++;
+            second -= 60;
+        }
+        if (minutes >= 60)
+        {
+            hour++;
+            minutes -= 60;
         }
         hour += 24;//把unity 中设置的24小时制改为0到23小时
         hour %= 24;

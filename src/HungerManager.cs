@@ -92,8 +92,7 @@ public class HungerManager :BasisValue {
     {
         int time = TimeCount(virtuaTime, timeCalculate);
         m_HungerTimeList.Add(time);
-        // If TimeCount returns 0 while time remains, the recursion never ends. This happens, for
-        // example, at exactly 8:00.
+        // If TimeCount returns 0 while time remains, the recursion never ends.
         if (Math.Abs(time) == timeCalculate)
         {
             return timeCalculate;
@@ -176,9 +175,9 @@ public class HungerManager :BasisValue {
             }
             else if (timeH >= 8)
             {
-                // From exactly 8:30 the value is (8 + 6) * 60 + 30 = 870, and the next start is
-                // 18:00.
-                if (timeH == 8 && timeM == 30)
+                // Up to 8:30 the segment runs back to 18:00: from exactly 8:30 the value is
+                // (8 + 6) * 60 + 30 = 870, and the next start is 18:00.
+                if (timeH == 8 && timeM <= 30)
                 {
                     if ((timeH + 6) * 60 + timeM >= timeCalculate)
                     {
@@ -193,7 +192,7 @@ public class HungerManager :BasisValue {
                 }
                 else
                 {
-                    if ((timeH - 8) * 60 + timeM >= timeCalculate)
+                    if ((timeH - 8) * 60 + timeM - 30 >= timeCalculate)
                     {
                         return timeCalculate;
                     }
@@ -201,7 +200,7 @@ public class HungerManager :BasisValue {
                     {
                         x = 8;
                         y = 30;
-                        return (timeH - 8) * 60 + timeM;
+                        return (timeH - 8) * 60 + timeM - 30;
                     }
                 }
             }

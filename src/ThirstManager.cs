@@ -167,7 +167,7 @@ public class ThirstManager :BasisValue {
         }
         else if (timeH >= 8)
         {
-            if (timeH == 8 && timeM == 30)
+            if (timeH == 8 && timeM <= 30)
             {
                 if ((timeH + 6) * 60 + timeM >= timeCalculate)
                 {
@@ -182,7 +182,7 @@ public class ThirstManager :BasisValue {
             }
             else
             {
-                if ((timeH - 8) * 60 + timeM >= timeCalculate)
+                if ((timeH - 8) * 60 + timeM - 30 >= timeCalculate)
                 {
                     return timeCalculate;
                 }
@@ -190,7 +190,7 @@ public class ThirstManager :BasisValue {
                 {
                     x = 8;
                     y = 30;
-                    return (timeH - 8) * 60 + timeM;
+                    return (timeH - 8) * 60 + timeM - 30;
                 }
             }
         }

@@ -72,9 +72,9 @@ public class WishFood : MonoBehaviour
     public GameObject OpenWishFoodPage(GameObject CallTarget)
     {
         // The caller is hidden while the page is open and shown again on close.
+        m_callTarget = CallTarget;
         if (CallTarget != null)
         {
-            m_callTarget = CallTarget;
             m_callTarget.SetActive(false);
         }
 
@@ -267,8 +267,12 @@ public class WishFood : MonoBehaviour
         {
             if (m_foodTyge != 7)
             {
-                RandomWishWater();
-                PlayerPrefs.SetInt("WishWaterID", m_waterID);
+                // The drink wished since 18:00 is kept; one is rolled only when that slot was missed.
+                if (m_foodTyge != 6)
+                {
+                    RandomWishWater();
+                    PlayerPrefs.SetInt("WishWaterID", m_waterID);
+                }
                 PlayerPrefs.DeleteKey("WishFoodID");
                 m_foodTyge = 7;
                 PlayerPrefs.SetInt("WishFoodTyge", m_foodTyge);

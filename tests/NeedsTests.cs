@@ -97,6 +97,10 @@ public class NeedsTests : GameTest
         int[] layers = { 64, 2, 2, 0, 4, 4, 8, 8, 16, 16, 32, 64, 128, 0 };
         for (int i = 0; i < times.Length; i++)
             Assert.Equal(layers[i], clock.FixedTimeBehavior(times[i].Split('/')));
+        // Real 7:79:70 with the offset carries to 8:20:10, the start of the next 8-hour block.
+        DateTime now = DateTime.Now;
+        Fresh("virtualGmaeTime", string.Format("{0}/{1}/{2}", 7 - now.Hour, 79 - now.Minute, 70 - now.Second));
+        Assert.Equal("1/0", clock.GetVirtuaTime(0UL));
     }
 
     [Fact]
@@ -106,10 +110,15 @@ public class NeedsTests : GameTest
         hunger.Init(0);
         Assert.Equal(new[] { 360, 210, 430 }, hunger.GetGameHungerCount(20000, "18/0").ToArray());
         Assert.Equal(new[] { 0 }, hunger.GetGameHungerCount(19, "15/0").ToArray());
+        Assert.Equal(new[] { 850, 150 }, hunger.GetGameHungerCount(20000, "8/10").ToArray());
+        ThirstManager thirst = new ThirstManager();
+        thirst.Init(0);
+        Assert.Equal(new[] { 90, 870, 40 }, thirst.GetGameHungerCount(20000, "10/0").ToArray());
         FatigueManager fatigue = new FatigueManager();
         fatigue.Init(0);
         Assert.Equal(new[] { -10, 10 }, fatigue.GetGameFatigueCount(400, "8/10").ToArray());
         Assert.Equal(new[] { 24 }, fatigue.GetGameFatigueCount(100000, "2/15").ToArray());
+        Assert.Equal(new[] { -10, 14 }, fatigue.GetGameFatigueCount(100000, "14/10").ToArray());
         CleanlinessManager cleanliness = new CleanlinessManager();
         Assert.Equal(new[] { 60, 720, 20 }, cleanliness.GetGameCleanlinessCount(16000, "21/0").ToArray());
     }

@@ -67,6 +67,14 @@ public class WishCalendarTests : GameTest
             Assert.Equal(s.foodType, PlayerPrefs.HasKey("WishFoodID") ? game_data._instance.get_t_item(PlayerPrefs.GetInt("WishFoodID")).type : 0);
             Assert.Equal(s.slot != 5, PlayerPrefs.HasKey("WishWaterID"));
         }
+        // The drink rolled at 18:00 is the one wished for 18:30~19:00.
+        for (int day = 0; day < 8; day++)
+        {
+            WishFood._instance.ShowWishFood(52201);
+            int water = PlayerPrefs.GetInt("WishWaterID");
+            WishFood._instance.ShowWishFood(64801);
+            Assert.Equal(water, PlayerPrefs.GetInt("WishWaterID"));
+        }
     }
 
     [Fact]
@@ -109,6 +117,16 @@ public class WishCalendarTests : GameTest
         Assert.Equal("Days together: 11", Text(part.m_Tips, "Tips2"));
         Assert.Equal(new[] { 26 }, Enumerable.Range(0, 42).Where(i => cells[i].transform.Find("taday").gameObject.activeSelf));
         Assert.Equal(Color.white, cells[25].GetComponent<UISprite>().color);
+
+        // Opened with no caller after another caller, closing shows the main page and not that caller.
+        Click(CalendarManager._instance, "close", "OnClick");
+        GameObject other = new GameObject("other");
+        CalendarManager._instance.OpenCalendarPage(other);
+        Click(CalendarManager._instance, "close", "OnClick");
+        other.SetActive(false);
+        CalendarManager._instance.OpenCalendarPage(null);
+        Click(CalendarManager._instance, "close", "OnClick");
+        Assert.False(other.activeSelf);
     }
 
     [Fact]
