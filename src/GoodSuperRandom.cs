@@ -75,6 +75,7 @@ public class GoodSuperRandom : MonoBehaviour
                 }));
                 TrainMainPage._instance.HightFeelGUI(1);
                 goodReward = 0;
+                isUpdateTime = false;
             }
             InstantiateReward(2, m_good);
             TrainValueManager._instance.AddValue(value, TrainValueTag.GoodFeeling, 1);

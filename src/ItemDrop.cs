@@ -30,6 +30,19 @@ public class ItemDrop : MonoBehaviour
 	float _curTime;
 	Vector3 _tempPos = Vector3.zero;
 	bool IsJump;
+	float _jumpDuration;
+	float _height;
+	int _count;
+	
+	/// <summary>
+	/// Keeps the bounce's start values, which each drop uses up.
+	/// </summary>
+	void Awake()
+	{
+		_jumpDuration = jumpDuration;
+		_height = height;
+		_count = count;
+	}
 	
 	
 	/// <summary>
@@ -55,6 +68,10 @@ public class ItemDrop : MonoBehaviour
 		Gravity = Vector3.zero;
 		dTime = 0;
 		IsJump = false;
+		_curTime = 0;
+		jumpDuration = _jumpDuration;
+		height = _height;
+		count = _count;
 		
 		// At 0.6 s the bounce takes over from the current spot. At about 1.5 s the drop stops and,
 		// 0.3 s later, FlyToTheTarget is enabled.
@@ -95,8 +112,8 @@ public class ItemDrop : MonoBehaviour
 				_tempPos = _homePos+(_a*Mathf.Pow(_curTime,2)+_b*_curTime)*Vector3.up;            
 				this.transform.localPosition = new Vector3(this.transform.localPosition.x,_tempPos.y,this.transform.localPosition.z);
 			}
-			// Each later bounce is half as high and 0.7 times as long. count is not reset when the
-			// item is enabled again.
+			// Each later bounce is half as high and 0.7 times as long; each drop starts again from
+			// the values kept in Awake.
 			if (count > 0 && _curTime >= jumpDuration)
 			{
 				count -= 1;

@@ -33,9 +33,10 @@ public class RandomReward : MonoBehaviour {
         m_dia.SetActive(false);
         m_good.SetActive(false);
         isNumOverflow = false;
-        // The object is reused from the pool, so a timer left from earlier use is cancelled before
-        // a new one starts.
+        // The object is reused from the pool, so timers left from earlier use are cancelled before
+        // new ones start.
         CancelInvoke("AddRandomNum");
+        CancelInvoke("UpdateAnimation");
         this.num = num;
         if (tag == RewardTag.dia)
         {
@@ -56,12 +57,14 @@ public class RandomReward : MonoBehaviour {
             m_Addgood.gameObject.SetActive(false);
             m_Adddia.gameObject.SetActive(true);
             m_Adddia.GetComponentInChildren<UILabel>().text = this.num.ToString();
-            // Diamonds grow by 1 every 15 seconds, and affection by 1 every 2 seconds.
-            InvokeRepeating("AddRandomNum", 15, 15);
+            // Diamonds grow by 1 every 15 seconds, and affection by 1 every 2 seconds; a box going
+            // back to the pool does not grow.
+            if (this.num >= 0)
+                InvokeRepeating("AddRandomNum", 15, 15);
             Vector3 temp = m_warte.transform.localPosition;
             // Hourglass height runs linearly from -90 at empty to 0 when full, e.g. 20 of 40 gives
             // -45.
-            temp.y = num / 40.0f * 90 - 90;
+            temp.y = this.num / 40.0f * 90 - 90;
             m_warte.transform.localPosition = temp;
         }
         else
@@ -83,9 +86,10 @@ public class RandomReward : MonoBehaviour {
             m_Addgood.gameObject.SetActive(true);
             m_Adddia.gameObject.SetActive(false);
             m_Addgood.GetComponentInChildren<UILabel>().text = this.num.ToString();
-            InvokeRepeating("AddRandomNum", 2, 2);
+            if (this.num >= 0)
+                InvokeRepeating("AddRandomNum", 2, 2);
             Vector3 temp = m_warte.transform.localPosition;
-            temp.y = num / 600.0f * 90 - 90;
+            temp.y = this.num / 600.0f * 90 - 90;
             m_warte.transform.localPosition = temp;
         }
         InvokeRepeating("UpdateAnimation", 0.2f, 0.2f);
@@ -169,10 +173,11 @@ public class RandomReward : MonoBehaviour {
             // e.g. 250 gives 2.
             InstantiateReward(num / 100, m_good);
             // The 3 second delay lets the coin animation play before the value is added, reading
-            // num at that moment.
+            // num at that moment; the paid value then leaves the box, so a pause does not save it.
             StartCoroutine(ManagerCtrl._instance.DelayFunc(3f, () =>
             {
                 TrainValueManager._instance.AddValue(num, TrainValueTag.GoodFeeling);
+                num = 0;
                 TrainMainPage._instance.UpdateLevel();
             }));
             StartCoroutine(loseLoadingPopup(false));
@@ -183,6 +188,7 @@ public class RandomReward : MonoBehaviour {
             InstantiateReward(num/10, m_dia);
             InitTalkingData._instance.AddDie(num);
             game_player._instance.add_dia(num);
+            num = 0;
             StartCoroutine(loseLoadingPopup(true));
         }
         else if (obj.gameObject.name == "AddDiaNewbie")

@@ -70,7 +70,7 @@ public class RandomRewardManager : MonoBehaviour
     private void OnDestroy()
     {
         // Clears the static reference so a reloaded scene can register a new instance.
-        if (_instance != null)
+        if (_instance == this)
         {
             Destroy(this.gameObject);
 

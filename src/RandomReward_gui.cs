@@ -64,13 +64,14 @@ public class RandomReward_gui : MonoBehaviour
     {
         int Max=12;
 
-        // Stops after Max distinct indices. tempPath is never cleared, so it builds up across
-        // calls; it must not hold more than Count distinct values, or the loop never ends.
+        // Stops after Max distinct indices; each call starts a new list, so every index is below
+        // this call's Count.
         if (Count<12)
         {
             Max = Count;
         }
 
+        tempPath = new List<int>();
         int temp_count = tempPath.Count;
 
 
@@ -97,13 +98,13 @@ public class RandomReward_gui : MonoBehaviour
     /// <returns></returns>
     private List<T> RandomSort<T>(List<T> list)
     {
-        // Inserting each item at random.Next(Count) never places it at the end, so the result is
-        // random but not uniform.
+        // Each item is inserted at any of the Count + 1 places, the end included, so every order
+        // is equally likely.
         System.Random random = new System.Random();
         List<T> newList = new List<T>();
         foreach (T item in list)
         {
-            newList.Insert(random.Next(newList.Count), item);
+            newList.Insert(random.Next(newList.Count + 1), item);
         }
         return newList;
     }
@@ -151,9 +152,13 @@ public class RandomReward_gui : MonoBehaviour
             Debug.Log("上次剩余好感" + PlayerPrefs.GetInt("GameRewardGood"));
             UpdateReward(value, RewardTag.good);
         }
-        else
+        else if (time > 0)
         {
             UpdateReward(time, RewardTag.good);
+        }
+        else
+        {
+            StartCoroutine(AddGameRewardGood());
         }
         PlayerPrefs.SetInt("GameRewardGood", 0);
     }
@@ -292,14 +297,15 @@ public class RandomReward_gui : MonoBehaviour
         }
     }
     /// <summary>
-    /// Splits num across ceil(num/600) boxes, at most 6 and at least 1. All boxes but the last are
-    /// full; e.g. 1500 gives 600, 600 and 300.
+    /// Splits num across ceil(num/full) boxes, at most 6 and at least 1. All boxes but the last are
+    /// full; e.g. 1500 affection gives 600, 600 and 300.
     /// </summary>
     void UpdateReward(int num, RewardTag tag)
     {
-        // Diamond values also divide by 600 here, so each full diamond box stands for 600 time
-        // units even though it is capped at 40.
-        int count = (int)Math.Ceiling((double)num / 600.0f);
+        // A full diamond box holds 40 diamonds, that is 400 time units at 10 a diamond; a full
+        // affection box holds 600.
+        int full = tag == RewardTag.dia ? 400 : 600;
+        int count = (int)Math.Ceiling((double)num / full);
         if (count > 6)
             count = 6;
         if(count <= 0)
@@ -325,7 +331,7 @@ public class RandomReward_gui : MonoBehaviour
                 break;
             }
 
-            num -= 600;
+            num -= full;
             if (num > 0)
             {
                 if (tag == RewardTag.dia)
@@ -501,6 +507,9 @@ public class RandomReward_gui : MonoBehaviour
         if (obj.name == "AddSuperGood")
         {
             m_posSelect--;  
+            // The last placed super box moves into the opened one's slot, so the slot given back is free.
+            foreach (Transform box in GoodSuperRoot.transform)
+                if (box.localPosition == m_pos[m_posSelect]) box.localPosition = obj.transform.localPosition;
             GoodSuperRandom._instance.Init();
             Destroy(obj);
             PlayerPrefs.SetInt("SuperRewardNum", PlayerPrefs.GetInt("SuperRewardNum") - 1);

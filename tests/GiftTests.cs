@@ -124,16 +124,68 @@ public class GiftTests : GameTest
     {
         StartAt1130("GameRewardDia", 125, "GameRewardGood", 1500);
         Wait(1);
-        Assert.Equal(new[] { 40, 40, 6 }, Nums(RandomReward_gui._instance.DiaRoot));
+        // 125 saved diamonds and the minimum 10 time units (1 diamond): three full boxes of 40 and 6.
+        Assert.Equal(new[] { 40, 40, 40, 6 }, Nums(RandomReward_gui._instance.DiaRoot));
         Assert.Equal(new[] { 600, 600, 300 }, Nums(RandomReward_gui._instance.GoodRoot));
         Assert.Equal(0, PlayerPrefs.GetInt("GameRewardDia"));
         Assert.Equal(0, PlayerPrefs.GetInt("GameRewardGood"));
     }
 
     [Fact]
+    public void AnOpenedBoxIsNotSavedAgainByAPause()
+    {
+        StartAt1130("GameRewardDia", 5, "GameRewardGood", 100);
+        RandomReward_gui boxes = RandomReward_gui._instance;
+        Wait(1);
+        Host.Send(Box(boxes.DiaRoot).gameObject, "select", new GameObject("AddDia"));
+        Host.Send(Box(boxes.GoodRoot).gameObject, "select", new GameObject("AddGood"));
+        Wait(3.1f);
+        Assert.Equal(6, game_player._instance.get_dia());
+        Assert.Equal(100, TrainValueManager._instance.GetValue(TrainValueTag.GoodFeeling));
+        Host.Pause(true);
+        Assert.Equal(0, PlayerPrefs.GetInt("GameRewardDia"));
+        Assert.Equal(0, PlayerPrefs.GetInt("GameRewardGood"));
+    }
+
+    [Fact]
+    public void GainAwardGivesDistinctIndicesBelowEachCallsCount()
+    {
+        StartAt1130();
+        Assert.Equal(12, RandomReward_gui._instance.GainAward(20).Distinct().Count());
+        Assert.Equal(new[] { 0, 1, 2 }, RandomReward_gui._instance.GainAward(3).OrderBy(i => i));
+    }
+
+    [Fact]
+    public void ACoinBouncesOnEveryDrop()
+    {
+        StartAt1130();
+        GameObject coin = UnityEngine.Object.Instantiate(RandomReward_gui._instance.m_boothRes.GetComponent<RandomReward>().m_dia);
+        ItemDrop drop = coin.GetComponent<ItemDrop>();
+        for (int round = 0; round < 2; round++)
+        {
+            coin.GetComponent<FlyToTheTarget>().enabled = false;
+            drop.enabled = true;
+            coin.SetActive(true);
+            // The drop only falls; from 0.6 s the bounce lifts the coin.
+            bool rose = false;
+            float y = coin.transform.localPosition.y;
+            for (int frame = 0; frame < 50; frame++)
+            {
+                Wait(1 / 30f);
+                rose |= coin.transform.localPosition.y > y;
+                y = coin.transform.localPosition.y;
+            }
+            Assert.True(rose);
+            Assert.False(drop.enabled);
+            coin.SetActive(false);
+        }
+    }
+
+    [Fact]
     public void ANewDiamondBoxComesOnlyWhenTheBoxesAreFull()
     {
-        StartAt1130("GameRewardDia", 59);
+        // 39 saved diamonds and the minimum 10 time units fill one box of 40.
+        StartAt1130("GameRewardDia", 39);
         RandomReward_gui boxes = RandomReward_gui._instance;
         Wait(30);
         Assert.Equal(new[] { 40 }, Nums(boxes.DiaRoot));
