@@ -71,7 +71,7 @@ public class ShopManager : MonoBehaviour, IMessage
     {
         // Destroying the game object here and clearing _instance lets a freshly loaded scene
         // register a new singleton.
-        if (_instance != null)
+        if (_instance == this)
         {
             Destroy(this.gameObject);
             _instance = null;
@@ -381,6 +381,7 @@ public class ShopManager : MonoBehaviour, IMessage
             m_callTarget = TrainMainPage._instance.m_gui;
             m_callTarget.SetActive(true);
         }
+        m_callTarget = null;
         m_openType = eShopType.NULL;
     }
     public void closeMakeupGUI()
@@ -389,6 +390,7 @@ public class ShopManager : MonoBehaviour, IMessage
         m_ysteryGhopPage.close_shop();
         m_bottomExhibit.close_shop();
         MakeupPage._instance.m_gui.SetActive(true);
+        m_callTarget = null;
         m_openType = eShopType.NULL;
     }
     public void OpenBuyDialog(s_t_item target, GameObject m_gui = null)

@@ -684,7 +684,7 @@ public class shop_gui : MonoBehaviour, IMessage
     {
         if (message.m_type == "Open_show_type")
         {
-            show_type(m_type);
+            show_typeApparel(m_type);
         }
     }
 }

@@ -103,6 +103,36 @@ public class ShopTests : GameTest
     }
 
     [Fact]
+    public void ClosingRechargeBackToTheTabsLeavesTheNextCardListShown()
+    {
+        OpenShop(300, "3");
+        Click(Shop, "close");
+        Click(ShopManager._instance, "close");
+        Click(ShopManager._instance, "1", "select");
+        Assert.True(Cell(Shop.m_root, "200001").activeInHierarchy);
+    }
+
+    [Fact]
+    public void AnOpenShowTypeMessageRebuildsTheApparelTabInItsOwnLayout()
+    {
+        OpenShop(300, "0");
+        Vector3 before = Cell(Shop.m_root, "10009").transform.localPosition;
+        cmessage_center._instance.add_message(new s_message { m_type = "Open_show_type" });
+        Wait(0.1f);
+        Assert.Equal(before, Cell(Shop.m_root, "10009").transform.localPosition);
+    }
+
+    [Fact]
+    public void ADestroyedSecondShopManagerLeavesTheFirstAsTheInstance()
+    {
+        Start();
+        ShopManager first = ShopManager._instance;
+        Object.Destroy(new GameObject("second").AddComponent<ShopManager>().gameObject);
+        Wait(0.1f);
+        Assert.Same(first, ShopManager._instance);
+    }
+
+    [Fact]
     public void BoothIndexAndStartTypeFollowTheOpenShop()
     {
         OpenShop(300, "1");
