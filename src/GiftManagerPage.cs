@@ -61,6 +61,10 @@ public class GiftManagerPage : MonoBehaviour,IMessage
 		public void CloseGiftGUI()
 		{
 			m_GiftsGUI.gameObject.SetActive(false);
+			if(m_callTarget != null)
+			{
+				m_callTarget.SetActive(true);
+			}
 			TrainMainPage._instance.UpdateDia();
 				ManagerCtrl._instance.EndGiftsBehavior();
 		}

@@ -290,7 +290,7 @@ public class Gift_gui : MonoBehaviour
 
             // Only the first five rows fade in. Cells further down appear at once, since they
             // start out of view.
-            int stage = cnt / m_HmaxCount;
+            int stage = (cnt - 1) / m_HmaxCount;
 
 
 
@@ -383,7 +383,7 @@ public class Gift_gui : MonoBehaviour
 
 
 
-            int stage = cnt / m_HmaxCount;
+            int stage = (cnt - 1) / m_HmaxCount;
 
 
 

@@ -201,7 +201,7 @@ public class Showroom_gui : MonoBehaviour
 
 
 
-        float ls_cnt = ComposeList.Count;
+        float ls_cnt = ComposeList.FindAll(id => game_data._instance.get_t_compose(id).tag != 200).Count;
 
 
 
@@ -247,8 +247,8 @@ public class Showroom_gui : MonoBehaviour
 
                 continue;
 
-            // Tag 200 entries are never shown but still count in ls_cnt, so they lower the
-            // percentage.
+            // Tag 200 entries are never shown and are left out of ls_cnt, so they do not lower
+            // the percentage.
             if (item.tag == 200) //不生成寶寶專屬
 
             {
@@ -291,7 +291,7 @@ public class Showroom_gui : MonoBehaviour
 
 
 
-            int stage = cnt / m_HmaxCount;
+            int stage = (cnt - 1) / m_HmaxCount;
 
 
 

@@ -89,6 +89,20 @@ public class GiftTests : GameTest
     }
 
     [Fact]
+    public void ClosingTheGiftListShowsTheCallingPageAgain()
+    {
+        StartAt1130();
+        Wait(1);
+        GameObject page = new GameObject("page");
+        GiftManagerPage._instance.OpenGiftsGUI(page);
+        Wait(0.5f);
+        Assert.False(page.activeSelf);
+        Click(List, "close");
+        Wait(2);
+        Assert.True(page.activeSelf);
+    }
+
+    [Fact]
     public void BoxesFromTheTimeAwayGrowPayAndOutlastAPause()
     {
         StartAt1130("dia", 100, "GameRewardDia", 5, "GameRewardGood", 100,
