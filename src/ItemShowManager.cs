@@ -9,8 +9,8 @@ public class ItemShowManager : MonoBehaviour
     List<GameObject> AllGameObjectList = new List<GameObject>();
     void Start()
     {
-        // Collects into AllGameObjectList and deactivates every entry.
-        transform.GetComponents<GameObject>(AllGameObjectList);
+        // Collects the child objects into AllGameObjectList and deactivates every entry.
+        foreach (Transform child in transform) AllGameObjectList.Add(child.gameObject);
         for(int i = 0; i < AllGameObjectList.Count;i++)
         {
             AllGameObjectList[i].gameObject.SetActive(false);

@@ -24,10 +24,10 @@ public class SceneObjectManager : MonoBehaviour,IMessage
         sceneObj.ForEach(x => x.gameObject.SetActive(false));
         ShowObject();
     }
-    void OnDisable()
+    void OnDestroy()
     {
-        // Unregisters on disable but registers only in Start, so re-enabling does not register
-        // again.
+        // Registered in Start, unregistered at destroy, so a disabled and re-enabled object
+        // still gets its messages.
         cmessage_center._instance.remove_handle(this);
     }
 
@@ -43,8 +43,8 @@ public class SceneObjectManager : MonoBehaviour,IMessage
         {
             int id = SceneShowObjc[i];
             int itemNum = game_player._instance.get_item_num(id.ToString());
-            // The check is >= 0, so a count of zero still shows the object.
-            if (itemNum >= 0)
+            // Only owned items (a count above zero) show their object.
+            if (itemNum > 0)
             {
                 // Find stops at the first child with a matching name; duplicate names stay hidden.
                 sceneObj.Find(user =>

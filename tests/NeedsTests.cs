@@ -161,4 +161,26 @@ public class NeedsTests : GameTest
         Assert.Equal("game,tea_time", director._instance.m_scene);
         Assert.Equal("game,tea_time/40", PlayerPrefs.GetString("LastUnfinishedAnimation"));
     }
+
+    [Fact]
+    public void TheRoomShowsOnlyTheObjectsOfOwnedItems()
+    {
+        Start("NewTrainGameInitValue", 4, "item_300002", 1);
+        Wait(1);
+        Transform room = Host.FindInScene<SceneObjectManager>().transform;
+        Assert.True(room.Find("300002").gameObject.activeSelf);
+        Assert.False(room.Find("300001").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void AnItemShowManagerHidesItsChildObjectsAtStart()
+    {
+        Start();
+        GameObject holder = new GameObject("holder");
+        GameObject child = new GameObject("item");
+        child.transform.SetParent(holder.transform);
+        holder.AddComponent<ItemShowManager>();
+        Wait(0.1f);
+        Assert.False(child.activeSelf);
+    }
 }
