@@ -13,10 +13,10 @@ public class PropSynthesisManager : MonoBehaviour
 
     private bool Probability(float odds)
     {
-        // odds is a fraction 0..1; e.g. 0.3 passes when a random integer from 0 to 99 is at most
+        // odds is a fraction 0..1; e.g. 0.3 passes when a random integer from 0 to 99 is below
         // 30.
         odds *= 100;
-        if (Random.Range(0, 100) <= odds)
+        if (Random.Range(0, 100) < odds)
             return true;
         else
             return false;
