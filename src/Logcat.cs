@@ -8,8 +8,8 @@ public class Logcat : MonoBehaviour
     public UILabel text;
     public delegate void logDele(string msg);
     /// <summary>
-    /// Shared by every Logcat. Each instance adds its own handler in Awake, so one Log call writes
-    /// to all of them.
+    /// Shared by every Logcat. Each instance adds its own handler in Awake and removes it in
+    /// OnDestroy, so one Log call writes to all living ones.
     /// </summary>
     public static event logDele logEvent;
     public void Awake()
@@ -18,9 +18,17 @@ public class Logcat : MonoBehaviour
         logEvent += ShowLog;
     }
 
+    public void OnDestroy()
+    {
+        logEvent -= ShowLog;
+    }
+
     public static void Log(string msg)
     {
-        logEvent(msg);
+        if (logEvent != null)
+        {
+            logEvent(msg);
+        }
     }
 
     private void ShowLog(string msg)

@@ -34,11 +34,11 @@ public class MakeupPage : MonoBehaviour, IMessage
     }
 
     /// <summary>
-    /// A destroy clears _instance even when this object is not the registered one.
+    /// A destroy clears _instance only when this object is the registered one.
     /// </summary>
     void OnDestroy()
     {
-        if (_instance != null)
+        if (_instance == this)
         {
             Destroy(gameObject);
             _instance = null;
@@ -241,8 +241,8 @@ public class MakeupPage : MonoBehaviour, IMessage
                 ShopManager._instance.setUsedItemIndex(tShopItem.type, tShopItem.index);
             }
 
-            // Every slider needs a matching "FaceNN" key. A code made with fewer sliders makes
-            // jo[...] throw here, after the makeup above is already applied.
+            // A slider with no matching "FaceNN" key, as in a code made with fewer sliders, keeps
+            // its value.
             var dicEditValue = pLocalPlayer.GetComponent<edit_face>().m_dicEditValue;
             for (int i = 0; i < dicEditValue.Count; ++i)
             {
@@ -250,7 +250,10 @@ public class MakeupPage : MonoBehaviour, IMessage
                 // Keys are zero-padded to two digits, e.g. slider 3 becomes "Face03". This must
                 // match getMakeupData.
                 tKey = tKey.PadLeft(2, '0');
-                dicEditValue[i] = float.Parse(jo["Face" + tKey].ToString());
+                if (jo.ContainsKey("Face" + tKey))
+                {
+                    dicEditValue[i] = float.Parse(jo["Face" + tKey].ToString());
+                }
             }
 
             pLocalPlayer.GetComponent<edit_face>().update_face();

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 using UnityEngine.UI;
 
 /// <summary>
@@ -250,6 +251,10 @@ public class NewbieGuideManager : MonoBehaviour, IMessage
                 {
                     btn = m_Highlight.Find(message.m_string[0].ToString() + "(Clone)");
                 }
+                if (btn == null)
+                {
+                    return;
+                }
                 //加载小手
                 GameObject hend = Resources.Load<GameObject>("ui/UIPrefab/hend");
                 GameObject shou = GameObject.Instantiate<GameObject>(hend);
@@ -264,9 +269,9 @@ public class NewbieGuideManager : MonoBehaviour, IMessage
                     string[] temp = (message.m_string[1] as string).Split(',');
                     Vector3 posVector3;
                     posVector3 = new Vector3();
-                    posVector3.x = float.Parse(temp[0]);
-                    posVector3.y = float.Parse(temp[1]);
-                    posVector3.z = float.Parse(temp[2]);
+                    posVector3.x = float.Parse(temp[0], CultureInfo.InvariantCulture);
+                    posVector3.y = float.Parse(temp[1], CultureInfo.InvariantCulture);
+                    posVector3.z = float.Parse(temp[2], CultureInfo.InvariantCulture);
                     shou.transform.localPosition += posVector3;
                 }
                 // Optional third argument "x,y,z" gives the hand's rotation in Euler degrees.
@@ -275,9 +280,9 @@ public class NewbieGuideManager : MonoBehaviour, IMessage
                     string[] temp = (message.m_string[2] as string).Split(',');
                     Vector3 Vector3;
                     Vector3 = new Vector3();
-                    Vector3.x = float.Parse(temp[0]);
-                    Vector3.y = float.Parse(temp[1]);
-                    Vector3.z = float.Parse(temp[2]);
+                    Vector3.x = float.Parse(temp[0], CultureInfo.InvariantCulture);
+                    Vector3.y = float.Parse(temp[1], CultureInfo.InvariantCulture);
+                    Vector3.z = float.Parse(temp[2], CultureInfo.InvariantCulture);
                     shou.transform.Rotate(Vector3);
                 }
 
@@ -293,7 +298,11 @@ public class NewbieGuideManager : MonoBehaviour, IMessage
         else if (message.m_type == "Remove_hend_UI")
         {
             // Removes only the first hand named "hend(Clone)" under the highlight layer.
-            Destroy(m_Highlight.Find("hend(Clone)").gameObject);
+            Transform hend = m_Highlight.Find("hend(Clone)");
+            if (hend != null)
+            {
+                Destroy(hend.gameObject);
+            }
 
         }
         //相应功能
@@ -399,9 +408,9 @@ public class NewbieGuideManager : MonoBehaviour, IMessage
                     {
                         Vector3 posVector3;
                         posVector3 = new Vector3();
-                        posVector3.x = float.Parse(p[0]);
-                        posVector3.y = float.Parse(p[1]);
-                        posVector3.z = float.Parse(p[2]);
+                        posVector3.x = float.Parse(p[0], CultureInfo.InvariantCulture);
+                        posVector3.y = float.Parse(p[1], CultureInfo.InvariantCulture);
+                        posVector3.z = float.Parse(p[2], CultureInfo.InvariantCulture);
                         m_EventButton.transform.localPosition = posVector3;
                     }
                 }
@@ -424,9 +433,9 @@ public class NewbieGuideManager : MonoBehaviour, IMessage
                 {
                     Vector3 posVector3;
                     posVector3 = new Vector3();
-                    posVector3.x = float.Parse(p[0]);
-                    posVector3.y = float.Parse(p[1]);
-                    posVector3.z = float.Parse(p[2]);
+                    posVector3.x = float.Parse(p[0], CultureInfo.InvariantCulture);
+                    posVector3.y = float.Parse(p[1], CultureInfo.InvariantCulture);
+                    posVector3.z = float.Parse(p[2], CultureInfo.InvariantCulture);
                     m_EventButton.transform.localScale = posVector3;
                 }
             }
@@ -440,7 +449,7 @@ public class NewbieGuideManager : MonoBehaviour, IMessage
             if (message.m_string.Count > 0)
             {
                 // An optional first argument is the delay in seconds before the guide advances.
-                StartCoroutine(ManagerCtrl._instance.DelayFunc(float.Parse(message.m_string[0].ToString()), delegate
+                StartCoroutine(ManagerCtrl._instance.DelayFunc(float.Parse(message.m_string[0].ToString(), CultureInfo.InvariantCulture), delegate
                 {
                     ClickNewbieGuideButton();
                 }));

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.Events;
 
@@ -56,11 +57,11 @@ public class PlayDirectorSwitchCamera : MonoBehaviour, IMessage
             if (_position != null)
             {
                 // Position and angle are applied after 0.5 s. Each is a "x,y,z" string read with
-                // float.Parse, so the decimal separator follows the current culture.
+                // float.Parse in the invariant culture, so the decimal separator is always '.'.
                 StartCoroutine(ManagerCtrl._instance.DelayFunc(0.5f,() =>
                 {
                     string[] pos = ((string)_position).Split(',');
-                    m_player.GetComponent<unit>().m_target_pos = new Vector3(float.Parse(pos[0]), float.Parse(pos[1]), float.Parse(pos[2]));
+                    m_player.GetComponent<unit>().m_target_pos = new Vector3(float.Parse(pos[0], CultureInfo.InvariantCulture), float.Parse(pos[1], CultureInfo.InvariantCulture), float.Parse(pos[2], CultureInfo.InvariantCulture));
                 }));
             }
             if (_angle != null)
@@ -68,7 +69,7 @@ public class PlayDirectorSwitchCamera : MonoBehaviour, IMessage
                 StartCoroutine(ManagerCtrl._instance.DelayFunc(0.5f, () =>
                 {
                     string[] ang = ((string)_angle).Split(',');
-                    m_player.GetComponent<unit>().m_target_angle = Quaternion.Euler(new Vector3(float.Parse(ang[0]), float.Parse(ang[1]), float.Parse(ang[2])));
+                    m_player.GetComponent<unit>().m_target_angle = Quaternion.Euler(new Vector3(float.Parse(ang[0], CultureInfo.InvariantCulture), float.Parse(ang[1], CultureInfo.InvariantCulture), float.Parse(ang[2], CultureInfo.InvariantCulture)));
                 }));
             }
         }

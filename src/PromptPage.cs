@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
@@ -169,9 +170,9 @@ public class PromptPage : MonoBehaviour, IMessage
             if (pos.Length >= 3)
             {
                 Vector3 temp = new Vector3();
-                temp.x = float.Parse(pos[0]);
-                temp.y = float.Parse(pos[1]);
-                temp.z = float.Parse(pos[2]);
+                temp.x = float.Parse(pos[0], CultureInfo.InvariantCulture);
+                temp.y = float.Parse(pos[1], CultureInfo.InvariantCulture);
+                temp.z = float.Parse(pos[2], CultureInfo.InvariantCulture);
                 m_SpeakBox.transform.localPosition = temp;
             }
         }
@@ -237,8 +238,9 @@ public class PromptPage : MonoBehaviour, IMessage
         }
         else if (message.m_type == "Show_MainGUI")
         {
-            // Starts the time updates one second after the main GUI is shown.
-            StartCoroutine(ManagerCtrl._instance.DelayFunc(1f, () =>
+            // Starts the time updates one second after the main GUI is shown. The delay runs on
+            // ManagerCtrl, so a learn text that cancels this page's coroutines leaves it.
+            ManagerCtrl._instance.StartCoroutine(ManagerCtrl._instance.DelayFunc(1f, () =>
             {
                 ManagerCtrl._instance.StartTimeUpdate();
             }));

@@ -262,14 +262,14 @@ public class TrainMainPage : MonoBehaviour, IMessage
     }
     void OnDestroy()
     {
-        // Only the registered instance clears the static reference and unregisters from the
-        // message center.
-        if (_instance != null)
+        // Only the registered instance clears the static reference; every instance unregisters
+        // from the message center.
+        if (_instance == this)
         {
             Destroy(this.gameObject);
             _instance = null;
-            cmessage_center._instance.remove_handle(this);
         }
+        cmessage_center._instance.remove_handle(this);
     }
     /// <summary>
     /// 显示使用指南Icon

@@ -51,4 +51,27 @@ public class DirectorTests : GameTest
         Assert.Equal("game,kaichang", director._instance.m_scene);
         Assert.Equal(3, PlayerPrefs.GetInt("NewTrainGameInitValue"));
     }
+
+    static void Post(string type, params string[] args)
+    {
+        s_message message = new s_message();
+        message.m_type = type;
+        foreach (string arg in args)
+            message.m_string.Add(arg);
+        cmessage_center._instance.add_message(message);
+    }
+
+    [Fact]
+    public void ALearnTextRightAfterTheMainViewLeavesTheTimeUpdatesToStart()
+    {
+        Start("NewTrainGameInitValue", 4);
+        Wait(1);
+        ManagerCtrl._instance.StopTimeUpdate();
+        int before = PlayerPrefs.GetInt("game_time");
+        Post("Show_MainGUI");
+        Wait(0.5f);
+        Post("show_learn_text", "kaichang", "kaichang_01", "sound/girl/kaichang01");
+        Wait(21);
+        Assert.True(PlayerPrefs.GetInt("game_time") > before);
+    }
 }

@@ -70,6 +70,18 @@ public class MakeupTests : GameTest
         Assert.False(ShareManager._instance.transform.Find("import").gameObject.activeSelf);
     }
 
+    [Fact]
+    public void ACodeWithFewerSlidersSetsThoseItHasAndKeepsTheRest()
+    {
+        StartWithLook();
+        string json = "{\"LipGloss\":150002,\"EyeBrow\":160001,\"EyeShadow\":170001,\"meitong\":180001,\"Face00\":0.0,\"Face01\":0.25}";
+        Import(sys.Gzip_data(json + "#" + lr_tool.MD5Encrypt(json)));
+        Assert.Equal("Makeup imported", Prompt);
+        Assert.Equal(new[] { 150002, 160001, 170001, 180001 }, Makeup);
+        Assert.Equal(0.25f, Face.m_dicEditValue[1]);
+        Assert.Equal(0.5f, Face.m_dicEditValue[3]);
+    }
+
     [Theory]
     [InlineData("short")]
     [InlineData("no hash")]

@@ -31,4 +31,11 @@ public class SceneTests : GameTest
         Assert.Contains("hello\"", text);
         Assert.Contains("game_time", File.ReadAllText(Environment.GetEnvironmentVariable("GAME_PREFS")));
     }
+
+    [Fact]
+    public void ALogBeforeAnyLogcatWokeThrowsNothing()
+    {
+        Fresh();
+        Assert.Null(Record.Exception(() => Logcat.Log("hello")));
+    }
 }
