@@ -13,6 +13,8 @@ public class NeedsTests : GameTest
 
     static string Ago(int seconds)
     {
+        // Begins a new second first: the save keeps whole seconds, and the start must not see one more.
+        System.Threading.Thread.Sleep(1000 - DateTime.Now.Millisecond);
         DateTime t = DateTime.Now.AddSeconds(-seconds);
         return string.Format("{0}/{1}/{2}/{3}/{4}/{5}", t.Year, t.Month, t.Day, t.Hour, t.Minute, t.Second);
     }
