@@ -80,9 +80,12 @@ public class AlbumShow : MonoBehaviour
     {
 
         // The image is loaded only while it is inside the visible band, which runs from 300 units
-        // above it down to one screen height below. Outside that band the texture is released.
+        // above it down to one screen height below. Outside that band the texture is released, and
+        // made anew when the photo comes back.
         if (PosY - viveHeight < pos.y && PosY > pos.y - 300)
         {
+            if (tx == null)
+                tx = new Texture2D((int)m_photoSize.x, (int)m_photoSize.y);
             byte[] tem = getImageByte(m_photoPath);
             tx.LoadImage(tem);
             m_photo.mainTexture = tx;

@@ -90,6 +90,28 @@ public class CollectionTests : GameTest
     }
 
     [Fact]
+    public void ASavedPhotoScrolledOutOfViewAndBackShowsItsImageAgain()
+    {
+        string file = "/sdcard/DCIM/Girl/Girl_1999-01-03_scroll.png";
+        Directory.CreateDirectory(Path.GetDirectoryName(file));
+        File.WriteAllBytes(file, new Texture2D(4, 3).EncodeToPNG());
+        Start("NewTrainGameInitValue", 4);
+        Click(TrainMainPage._instance, "bt_memory");
+        Click(Holding, "album_gui", "select");
+        Transform root = Holding.album_gui.GetComponent<Album_gui>().m_root.transform;
+        UITexture photo = root.GetComponentsInChildren<AlbumShow>().Single(p => p.m_time.text == "1999/01/03").m_photo;
+        Vector3 at = root.localPosition;
+        root.localPosition = at + new Vector3(0, -1000, 0);
+        Wait(0.1f);
+        Assert.Null(photo.mainTexture);
+        root.localPosition = at;
+        Wait(0.1f);
+        File.Delete(file);
+        Assert.True(photo.mainTexture);
+        Assert.Equal(4, photo.mainTexture.width);
+    }
+
+    [Fact]
     public void TheNewPhotoWaitsWhileTheMainViewIsHidden()
     {
         Start("NewTrainGameInitValue", 4, "game_time", 57600);
