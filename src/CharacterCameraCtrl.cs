@@ -24,7 +24,7 @@ public class CharacterCameraCtrl : MonoBehaviour
     /// </summary>
     private void OnDestroy()
     {
-        if (_instance != null)
+        if (_instance == this)
         {
             Destroy(gameObject);
             _instance = null;

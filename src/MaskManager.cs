@@ -38,7 +38,7 @@ public class MaskManager : MonoBehaviour, IMessage
 
     void OnDestroy()
     {
-        if (_instance != null)
+        if (_instance == this)
         {
             Destroy(gameObject);
             _instance = null;
@@ -143,11 +143,11 @@ public class MaskManager : MonoBehaviour, IMessage
                     m_alpha.y = -1f;
                 }
             }
-            else if (m_alpha.x < m_alpha.y)
+            else if (m_alpha.x < m_alpha.y || m_alpha.y == 1)
             {
                 m_alpha.x += Time.deltaTime / m_speed;
-                // Fade in. Clamp to the target, go idle, then fire the callbacks. The callbacks
-                // come last so they may start a new fade.
+                // Fade in, also when already covered. Clamp to the target, go idle, then fire the
+                // callbacks. The callbacks come last so they may start a new fade.
                 if (m_alpha.x > m_alpha.y)
                 {
                     m_alpha.x = m_alpha.y;

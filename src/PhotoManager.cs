@@ -43,9 +43,9 @@ public class PhotoManager : MonoBehaviour,IMessage
     }
     void OnDestroy()
     {
-        // Runs only while a singleton is set, and clears it so a later instance can register in
+        // Runs only for the singleton itself, and clears it so a later instance can register in
         // Awake.
-        if (_instance != null)
+        if (_instance == this)
         {
             Destroy(gameObject);
             _instance = null;

@@ -17,7 +17,7 @@ public class SkyboxManager : MonoBehaviour
 
     void OnDestroy()
     {
-        if (_instance != null)
+        if (_instance == this)
         {
             Destroy(this.gameObject);
             _instance = null;

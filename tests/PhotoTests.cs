@@ -68,6 +68,18 @@ public class PhotoTests : GameTest
     }
 
     [Fact]
+    public void AMaskAlreadyCoveringRunsTheNextFadeInsCallback()
+    {
+        Start();
+        MaskManager mask = MaskManager._instance;
+        mask.maskIn();
+        Wait(1.5f);
+        mask.maskIn(new EventDelegate { target = mask, methodName = "maskOut" });
+        Wait(1.5f);
+        Assert.False(mask.m_gui.activeSelf);
+    }
+
+    [Fact]
     public void PosePadPlaysItsTrackAndHoldsTheLastSample()
     {
         string track = Path.GetTempFileName(), back = Path.GetTempFileName();
