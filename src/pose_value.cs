@@ -58,7 +58,7 @@ public class pose_value
             // Equal limits give zero here, and the division below then yields infinity or NaN.
             float f_range = Mathf.Abs(m_range[i].y - m_range[i].x);
             Vector3 temp = m_range[i];
-            temp.z = Mathf.Abs(m_range[i].y) / f_range;
+            temp.z = -m_range[i].y / f_range;
             m_range[i] = temp;
             // Only the first three ranges are written back, one per vector axis.
             if (i < 3)

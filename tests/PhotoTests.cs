@@ -106,6 +106,16 @@ public class PhotoTests : GameTest
     }
 
     [Fact]
+    public void APoseSliderResetsToZeroWhateverTheSignOfItsUpperLimit()
+    {
+        pose_value pose = new pose_value { m_range_name = "xy" };
+        pose.m_range.Add(new Vector3(-10, 20, 0));
+        pose.m_range.Add(new Vector3(-20, -5, 0));
+        pose.reset();
+        Assert.Equal((0f, 0f), (pose.m_add.x, pose.m_add.y));
+    }
+
+    [Fact]
     public void FacePadPicksTheNearestFace()
     {
         Start();
