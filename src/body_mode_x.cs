@@ -82,9 +82,9 @@ public class body_mode_x : MonoBehaviour
         // jitter from touches.
         m_pos += (m_point.transform.localPosition - m_pos) * Time.deltaTime * 5f;
         Vector3 ang = m_body.transform.localEulerAngles;
-        // Tilts around x by one fifth of the smoothed x offset every frame, so a held offset keeps
-        // rotating the body.
-        ang.x -= m_pos.x / 5f;        
+        // Tilts around x by six times the smoothed x offset a second (one fifth a frame at 30 frames
+        // a second), so a held offset keeps rotating the body.
+        ang.x -= m_pos.x * Time.deltaTime * 6f;        
         m_body.transform.localEulerAngles = ang;
     }
     void FixedUpdate()

@@ -80,10 +80,10 @@ public class body_mode_yz : MonoBehaviour
         // of a jump.
         m_pos += (m_point.transform.localPosition - m_pos) * Time.deltaTime * 5f;
         Vector3 ang = m_body.transform.localEulerAngles;
-        // x drives y rotation at one tenth and y drives z rotation at one fifth, added each frame,
-        // so turning is gentler than tilting.
-        ang.y += m_pos.x / 10f;
-        ang.z += m_pos.y / 5f;        
+        // x drives y rotation at three times and y drives z rotation at six times a second (one
+        // tenth and one fifth a frame at 30 frames a second), so turning is gentler than tilting.
+        ang.y += m_pos.x * Time.deltaTime * 3f;
+        ang.z += m_pos.y * Time.deltaTime * 6f;        
         m_body.transform.localEulerAngles = ang;
     }
     void FixedUpdate()

@@ -18,9 +18,11 @@ public class head_mode : MonoBehaviour
     /// </summary>
     public void actReset(bool isPlay)
     {
-        // The look-at target is zeroed together with the point so the head starts facing forward.
+        // The look-at target is zeroed together with the point and the eased position so the head
+        // starts facing forward.
         m_head_lookat.transform.localPosition = Vector3.zero;
         m_point.transform.localPosition = Vector3.zero;
+        m_pos = Vector3.zero;
         m_start = isPlay;
         m_index = 0;
     }
