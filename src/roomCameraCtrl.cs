@@ -38,12 +38,17 @@ public class RoomCameraCtrl : MonoBehaviour, IMessage
 
     void OnClick(GameObject obj)
     {
-        // Closing or picking a room returns to the training main GUI; choosing main_cam keeps the
-        // picker open.
+        // Closing or picking a room returns to the training main GUI and shows the calling button
+        // again; choosing main_cam keeps the picker open.
         if (obj.name == "close")
         {
             TrainMainPage._instance.m_gui.SetActive(true);
             m_gui.SetActive(false);
+            if (m_callTarget != null)
+            {
+                m_callTarget.SetActive(true);
+                m_callTarget = null;
+            }
         }
         else if (obj.name == "main_cam")
         {
@@ -54,6 +59,11 @@ public class RoomCameraCtrl : MonoBehaviour, IMessage
         {
             TrainMainPage._instance.m_gui.SetActive(true);
             m_gui.SetActive(false);
+            if (m_callTarget != null)
+            {
+                m_callTarget.SetActive(true);
+                m_callTarget = null;
+            }
             StartCoroutine(camera.SelectCamera(obj.name));
         }
     }

@@ -68,6 +68,20 @@ public class PhotoTests : GameTest
     }
 
     [Fact]
+    public void ThePickersCallingButtonShowsAgainWhenItClosesOrPicksARoom()
+    {
+        Start();
+        GameObject button = new GameObject("bt_room");
+        RoomCameraCtrl._instance.OpenGUI(button);
+        Assert.False(button.activeSelf);
+        Click(RoomCameraCtrl._instance, "close", "OnClick");
+        Assert.True(button.activeSelf);
+        RoomCameraCtrl._instance.OpenGUI(button);
+        Click(RoomCameraCtrl._instance, "room_cam01", "OnClick");
+        Assert.True(button.activeSelf);
+    }
+
+    [Fact]
     public void AMaskAlreadyCoveringRunsTheNextFadeInsCallback()
     {
         Start();
