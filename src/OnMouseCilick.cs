@@ -45,8 +45,9 @@ public class OnMouseCilick : MonoBehaviour
     }
 
     /// <summary>
-    /// The Windows editor counts a held mouse button, so it fires every frame. Other platforms fire
-    /// once, on the frame a finger lifts.
+    /// The Windows editor counts a held mouse button, so it fires every frame. The desktop player
+    /// fires once, on the frame the mouse button is released; other platforms on the frame a
+    /// finger lifts.
     /// </summary>
     bool isClick()
     {
@@ -60,6 +61,10 @@ public class OnMouseCilick : MonoBehaviour
             {
                 return false;
             }
+        }
+        else if (Application.platform == RuntimePlatform.OSXPlayer)
+        {
+            return Input.GetMouseButtonUp(0);
         }
         else
         {
