@@ -68,6 +68,32 @@ public class PhotoTests : GameTest
     }
 
     [Fact]
+    public void ThePickersCallingButtonShowsAgainWhenItClosesOrPicksARoom()
+    {
+        Start();
+        GameObject button = new GameObject("bt_room");
+        RoomCameraCtrl._instance.OpenGUI(button);
+        Assert.False(button.activeSelf);
+        Click(RoomCameraCtrl._instance, "close", "OnClick");
+        Assert.True(button.activeSelf);
+        RoomCameraCtrl._instance.OpenGUI(button);
+        Click(RoomCameraCtrl._instance, "room_cam01", "OnClick");
+        Assert.True(button.activeSelf);
+    }
+
+    [Fact]
+    public void AMaskAlreadyCoveringRunsTheNextFadeInsCallback()
+    {
+        Start();
+        MaskManager mask = MaskManager._instance;
+        mask.maskIn();
+        Wait(1.5f);
+        mask.maskIn(new EventDelegate { target = mask, methodName = "maskOut" });
+        Wait(1.5f);
+        Assert.False(mask.m_gui.activeSelf);
+    }
+
+    [Fact]
     public void PosePadPlaysItsTrackAndHoldsTheLastSample()
     {
         string track = Path.GetTempFileName(), back = Path.GetTempFileName();
@@ -91,6 +117,16 @@ public class PhotoTests : GameTest
         pad.actReset(true);
         Wait(0.2f);
         Assert.Equal(Vector3.zero, pad.m_point.transform.localPosition);
+    }
+
+    [Fact]
+    public void APoseSliderResetsToZeroWhateverTheSignOfItsUpperLimit()
+    {
+        pose_value pose = new pose_value { m_range_name = "xy" };
+        pose.m_range.Add(new Vector3(-10, 20, 0));
+        pose.m_range.Add(new Vector3(-20, -5, 0));
+        pose.reset();
+        Assert.Equal((0f, 0f), (pose.m_add.x, pose.m_add.y));
     }
 
     [Fact]
