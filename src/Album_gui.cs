@@ -164,10 +164,10 @@ public class Album_gui : MonoBehaviour
         int m_dragHigth = 835;
         m_drag_view.GetComponent<UISprite>().width = m_dragWid;
         m_drag_view.GetComponent<UISprite>().height = m_dragHigth;
-        m_drag_view.GetComponent<BoxCollider>().size = new Vector2((int)m_dragWid, (int)m_dragHigth);
+        m_drag_view.GetComponent<BoxCollider>().size = new Vector2(m_dragWid, m_dragHigth);
         m_drag_view.GetComponent<BoxCollider>().center = new Vector2(m_dragWid / 2, m_dragHigth / -2);
         // This is the number of columns, counting 145 units for each.
-        m_HmaxCount = (int)m_dragWid / 145;
+        m_HmaxCount = m_dragWid / 145;
         // Leftover width is shared out between the columns. For example, a drag width of 700 gives
         // 4 columns and 145 + (700 - 572) / 4 = 177 spacing.
         m_offsetX = 145 + ((m_dragWid - (m_HmaxCount * 143)) / m_HmaxCount);
@@ -193,19 +193,19 @@ public class Album_gui : MonoBehaviour
         filePaths.Clear();
         LoadPhotoPath();
         //位置信息计算
-        int mWhite = 0;
-        int mHigh = 0;
+        int row = 0;
+        int slotCount = 0;
         // Slots are added a full row at a time, so there can be more slots than items. Rows are
         // 245 units apart.
-        while (mHigh < item.Count + filePaths.Count)
+        while (slotCount < item.Count + filePaths.Count)
         {
 
             for (int j = 0; j < m_HmaxCount; j++)
             {
-                m_pos.Add(new Vector3(m_offsetX * j, -245 * mWhite - 30, 0f));
-                mHigh++;
+                m_pos.Add(new Vector3(m_offsetX * j, -245 * row - 30, 0f));
+                slotCount++;
             }
-            mWhite++;
+            row++;
         }
             //将列表中item相册进行实列化               
             for (int iIt = 0; iIt < item.Count; iIt++)

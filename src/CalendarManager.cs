@@ -53,7 +53,7 @@ public class CalendarManager : MonoBehaviour
     public List<DateTime> Days(DateTime month)
     {
         Debug.Log(month);
-        List<DateTime> gg = new List<DateTime>();
+        List<DateTime> days = new List<DateTime>();
         DateTime first = new DateTime(month.Year, month.Month, 1);//首天
         DayOfWeek _day = first.DayOfWeek;//首天周期
         // Sunday is moved from 0 to 7, so a month that starts on a Sunday still shows a full week
@@ -67,43 +67,43 @@ public class CalendarManager : MonoBehaviour
         //上个月的时间获取
         for (var i = _fromDay; i > 0; i--)//按周日的记录，首天是周几就往上顺几天
         {
-            gg.Add(first.AddDays(-i));
+            days.Add(first.AddDays(-i));
         }
         //这个月的时间获取
         for (var i = 0; i < 42 - _fromDay; i++)//42-首天的周期开始记录
         {
-            gg.Add(first.AddDays(i));
+            days.Add(first.AddDays(i));
         }
 
-        return gg;
+        return days;
     }
 
     /// <summary> 获得月  </summary>
     public List<DateTime> Months(DateTime year)
     {
-        List<DateTime> gg = new List<DateTime>();
+        List<DateTime> months = new List<DateTime>();
         DateTime first = new DateTime(year.Year, 1, 1);
-        gg.Add(first);
+        months.Add(first);
         for (var i = 1; i < 12; i++)
         {
-            gg.Add(first.AddMonths(i));
+            months.Add(first.AddMonths(i));
         }
-        return gg;
+        return months;
     }
     /// <summary> 获得年  </summary>
     public List<DateTime> Years(DateTime year)
     {
-        List<DateTime> gg = new List<DateTime>();
+        List<DateTime> years = new List<DateTime>();
         // Five years before and seven from the given year on, 12 in all.
         for (var i = 5; i > 0; i--)
         {
-            gg.Add(year.AddYears(-i));
+            years.Add(year.AddYears(-i));
         }
         for (var i = 0; i < 7; i++)
         {
-            gg.Add(year.AddYears(i));
+            years.Add(year.AddYears(i));
         }
-        return gg;
+        return years;
     }
 
     /// <summary> 负责处理某一天是周几  </summary>

@@ -79,7 +79,7 @@ public class CleanlinessManager : BasisValue
         cleanlinessValue = value;
         return cleanlinessValue;
     }
-    void SSS()
+    void ApplyCleanlinessSegments()
     {
         for (int i = m_linessTimeList.Count - 1; i >= 0; i--)
         {
@@ -119,16 +119,16 @@ public class CleanlinessManager : BasisValue
     /// </summary>
     public int StartGameCleanlinessCount(string virtuaTime, int timeCalculate)//游戏虚拟时间
     {
-        int i = TimeCount(virtuaTime, timeCalculate);
+        int time = TimeCount(virtuaTime, timeCalculate);
 
 
-        m_linessTimeList.Add(i);
+        m_linessTimeList.Add(time);
 
-        if (Math.Abs(i) == timeCalculate)
+        if (Math.Abs(time) == timeCalculate)
         {
             return timeCalculate;
         }
-        timeCalculate -= Math.Abs(i);
+        timeCalculate -= Math.Abs(time);
         string tt = string.Format("{0}/{1}", x, y);
         // x and y hold the boundary set by TimeCount and become the next start.
         return StartGameCleanlinessCount(tt, timeCalculate);
@@ -140,9 +140,9 @@ public class CleanlinessManager : BasisValue
     /// </summary>
     int TimeCount(string timeString, int timeCalculate)
     {
-        string[] dTempTiem = timeString.Split('/');
-        int hour = int.Parse(dTempTiem[0]);
-        int minutes = int.Parse(dTempTiem[1]);
+        string[] timestring = timeString.Split('/');
+        int hour = int.Parse(timestring[0]);
+        int minutes = int.Parse(timestring[1]);
         if (hour >= 20)
         {
             if (minutes == 0 && hour == 20)

@@ -67,7 +67,7 @@ public class  FatigueManager: BasisValue {
     /// at 100. A negative segment adds a ninth, with integer division, so -30 adds -3 and -8 adds
     /// 0.
     /// </summary>
-    private void SSSS()
+    private void ApplyFatigueSegments()
     {
         for (int i = m_fatigueTimeList.Count - 1; i >= 0; --i)
         {

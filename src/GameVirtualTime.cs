@@ -23,11 +23,11 @@ public class GameVirtualTime
     public string GetVirtuaTime()
     {
         int dTime = (int)(GameTimeManager._instance.UpdateCalculateTime % 86400);
-        string tempData = "";
+        string offsetText = "";
 
         if (PlayerPrefs.HasKey("virtualGmaeTime")) //本地存有时间差
         {
-            tempData = PlayerPrefs.GetString("virtualGmaeTime");
+            offsetText = PlayerPrefs.GetString("virtualGmaeTime");
         }
         else
         {
@@ -38,15 +38,15 @@ public class GameVirtualTime
             TimeSpan tS = date - currentTime; //找出游戏时间与当前时间的时间差       
             Debug.Log(tS);
             PlayerPrefs.SetString("virtualGmaeTime", string.Format("{0}/{1}/{2}", tS.Hours, tS.Minutes, tS.Seconds));
-            tempData = string.Format("{0}/{1}/{2}", tS.Hours.ToString(), tS.Minutes.ToString(), tS.Seconds.ToString());
+            offsetText = string.Format("{0}/{1}/{2}", tS.Hours.ToString(), tS.Minutes.ToString(), tS.Seconds.ToString());
         }
 
 
-        string[] dTempTiem = tempData.Split('/');
-        var timenum = System.DateTime.Now;
-        int hour = timenum.Hour + int.Parse(dTempTiem[0]);
-        int minutes = timenum.Minute + int.Parse(dTempTiem[1]);
-        int second = timenum.Second + int.Parse(dTempTiem[2]);
+        string[] offsetParts = offsetText.Split('/');
+        var now = System.DateTime.Now;
+        int hour = now.Hour + int.Parse(offsetParts[0]);
+        int minutes = now.Minute + int.Parse(offsetParts[1]);
+        int second = now.Second + int.Parse(offsetParts[2]);
 
         // Wraps the hour sum into 0..23, since an offset can be negative.
         hour += 24;//把unity 中设置的24小时制改为0到23小时
@@ -92,10 +92,10 @@ public class GameVirtualTime
     {
 
         int dTime = (int)(calculateTime % 86400);
-        string tempData = "";
+        string offsetText = "";
         if (PlayerPrefs.HasKey("virtualGmaeTime")) //本地存有时间差
         {
-            tempData = PlayerPrefs.GetString("virtualGmaeTime");
+            offsetText = PlayerPrefs.GetString("virtualGmaeTime");
         }
         else
         {
@@ -106,15 +106,15 @@ public class GameVirtualTime
             TimeSpan tS = date - currentTime; //找出游戏时间与当前时间的时间差       
             Debug.Log(tS);
             PlayerPrefs.SetString("virtualGmaeTime", string.Format("{0}/{1}/{2}", tS.Hours, tS.Minutes, tS.Seconds));
-            tempData = string.Format("{0}/{1}/{2}", tS.Hours.ToString(), tS.Minutes.ToString(), tS.Seconds.ToString());
+            offsetText = string.Format("{0}/{1}/{2}", tS.Hours.ToString(), tS.Minutes.ToString(), tS.Seconds.ToString());
         }
-        string[] dTempTiem = tempData.Split('/');
+        string[] offsetParts = offsetText.Split('/');
 
-        var timenum = System.DateTime.Now; //获得当前时间
+        var now = System.DateTime.Now; //获得当前时间
 
-        int hour = timenum.Hour + int.Parse(dTempTiem[0]);
-        int minutes = timenum.Minute + int.Parse(dTempTiem[1]);
-        int second = timenum.Second + int.Parse(dTempTiem[2]);
+        int hour = now.Hour + int.Parse(offsetParts[0]);
+        int minutes = now.Minute + int.Parse(offsetParts[1]);
+        int second = now.Second + int.Parse(offsetParts[2]);
         // Unlike the no-argument overload, the hour sum is not wrapped before this check.
         if (hour == 0) hour = 24;
 
@@ -171,8 +171,8 @@ public class GameVirtualTime
     {
         // Bit 1 for daytime 8–19, else bit 2. The initial 1 << 0 is always overwritten.
         int addLayer = 1 << 0;//定时动作 0层
-        string[] tmepTime = GetVirtuaTime().Split('/');
-        int hour = int.Parse(tmepTime[0]);
+        string[] tempTime = GetVirtuaTime().Split('/');
+        int hour = int.Parse(tempTime[0]);
 
         if (hour >= 8 && hour < 20)
         {
@@ -192,17 +192,17 @@ public class GameVirtualTime
     public int FixedTimeBehavior()
     {
         int addLayer = 0;//定时动作 0层
-        string[] tmepTime = GetVirtuaTime().Split('/');
+        string[] tempTime = GetVirtuaTime().Split('/');
 
-        if (MealTime(tmepTime))
+        if (MealTime(tempTime))
         {
             addLayer = 1 << 1;
         }
-        else if (ScrubTime(tmepTime))
+        else if (ScrubTime(tempTime))
         {
             addLayer = 1 << 2;
         }
-        else if (SleepingTime(tmepTime))
+        else if (SleepingTime(tempTime))
         {
             addLayer = 1 << 3;
         }
@@ -254,17 +254,17 @@ public class GameVirtualTime
     public int FixedTimeBehavior(int Hour, int Minute)
     {
         int addLayer = 0;//定时动作 0层
-        string[] tmepTime = string.Format("{0}/{1}", Hour, Minute).Split('/');
+        string[] tempTime = string.Format("{0}/{1}", Hour, Minute).Split('/');
 
-        if (MealTime(tmepTime))
+        if (MealTime(tempTime))
         {
             addLayer = 1 << 1;
         }
-        else if (ScrubTime(tmepTime))
+        else if (ScrubTime(tempTime))
         {
             addLayer = 1 << 2;
         }
-        else if (SleepingTime(tmepTime))
+        else if (SleepingTime(tempTime))
         {
             addLayer = 1 << 3;
         }

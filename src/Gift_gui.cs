@@ -119,34 +119,34 @@ public class Gift_gui : MonoBehaviour
 
 
 
-        // Grid width leaves a 20 unit margin. At width 960 this gives Hmodify 940, 6 columns of
+        // Grid width leaves a 20 unit margin. At width 960 this gives dragWidth 940, 6 columns of
         // 145, and m_offsetX 145 + (940 - 858) / 6 = 158.
-        int Hmodify = (int)(width -20);
+        int dragWidth = (int)(width -20);
 
         // The drag area is 835 units tall, about five rows of 150 plus padding.
-        int Dmodify = 50 + 150 * 5+35;
+        int dragHeight = 50 + 150 * 5+35;
 
 
 
         
 
-        m_drag_view.GetComponent<UISprite>().width = Hmodify;
+        m_drag_view.GetComponent<UISprite>().width = dragWidth;
 
-        m_drag_view.GetComponent<UISprite>().height = Dmodify;
+        m_drag_view.GetComponent<UISprite>().height = dragHeight;
 
-        m_drag_view.GetComponent<BoxCollider>().size = new Vector2(Hmodify, Dmodify);
+        m_drag_view.GetComponent<BoxCollider>().size = new Vector2(dragWidth, dragHeight);
 
-        m_drag_view.GetComponent<BoxCollider>().center = new Vector2(Hmodify / 2, Dmodify / -2);
+        m_drag_view.GetComponent<BoxCollider>().center = new Vector2(dragWidth / 2, dragHeight / -2);
 
 
 
         // The loop in show_type needs at least one column. A width under 165 gives zero here and
         // divides by zero on the next line.
-        m_HmaxCount = Hmodify / 145;
+        m_HmaxCount = dragWidth / 145;
 
 
 
-        m_offsetX = 145 + (Hmodify - m_HmaxCount * 143) / m_HmaxCount;
+        m_offsetX = 145 + (dragWidth - m_HmaxCount * 143) / m_HmaxCount;
 
     }
 

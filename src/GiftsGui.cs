@@ -85,7 +85,7 @@ public class GiftsGui : MonoBehaviour {
         init(type);
 
         int iNum = 0;
-        List<int> temIt = game_data._instance.get_itemList(type);
+        List<int> itemIds = game_data._instance.get_itemList(type);
 
         // A slot is made for every item in the list. Items are placed by iNum, so the ones skipped
         // below leave no gaps in the row.
@@ -93,20 +93,19 @@ public class GiftsGui : MonoBehaviour {
         float startPos = (UIManager._instance.Device_Width * -0.5f) + 5f;
         int oneLinePos = 0;
         //位置信息计算
-        for (int iIt = 0; iIt < temIt.Count; iIt++)
+        for (int iIt = 0; iIt < itemIds.Count; iIt++)
         {
             m_pos.Add(new Vector3(startPos + (m_offsetX * (oneLinePos)), 95, 0));
             oneLinePos++;
         }
 
-        for (int iIt = 0; iIt < temIt.Count; iIt++)
+        for (int iIt = 0; iIt < itemIds.Count; iIt++)
         {
-            int itemId = temIt[iIt];
+            int itemId = itemIds[iIt];
 			s_t_item item = game_data._instance.get_t_item(itemId);
             // For type 8, only items with type_ex equal to 1 are shown.
             if (type == 8) {
-                int tempPro = item.type_ex;
-                if(tempPro != 1)
+                if(item.type_ex != 1)
                 {
                     continue;
                 }
@@ -220,8 +219,7 @@ public class GiftsGui : MonoBehaviour {
         // The wait is in whole seconds, and the screen only appears after it ends.
         yield return new WaitForSeconds(time);
 
-        int type = startType;
-        m_type = type;
+        m_type = startType;
 
         gameObject.SetActive(true);
 

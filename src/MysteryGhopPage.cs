@@ -81,11 +81,11 @@ public class MysteryGhopPage : MonoBehaviour
     {
         float width = sys._instance.m_phoneViewWid;
         m_root.GetComponent<UIPanel>().clipOffset = new Vector2(width * 0.5f, 0);
-        int Hmodify = (int)(width - width / 10);
+        int gridWidth = (int)(width - width / 10);
 
 
         // Columns are 200 wide, taken from 90% of the screen width.
-        m_HmaxCount = Hmodify / 200;
+        m_HmaxCount = gridWidth / 200;
 
         m_offsetX = (width/2.0f) + (width / 40.0f);
 

@@ -124,30 +124,30 @@ public class Showroom_gui : MonoBehaviour
 
 
 
-        int Hmodify = (int)(width - 20);
+        int dragWidth = (int)(width - 20);
 
-        int Dmodify = 50 + 150 * 5+35;
+        int dragHeight = 50 + 150 * 5+35;
 
 
 
         
 
-        m_drag_view.GetComponent<UISprite>().width = Hmodify;
+        m_drag_view.GetComponent<UISprite>().width = dragWidth;
 
-        m_drag_view.GetComponent<UISprite>().height = Dmodify;
+        m_drag_view.GetComponent<UISprite>().height = dragHeight;
 
-        m_drag_view.GetComponent<BoxCollider>().size = new Vector2(Hmodify, Dmodify);
+        m_drag_view.GetComponent<BoxCollider>().size = new Vector2(dragWidth, dragHeight);
 
-        m_drag_view.GetComponent<BoxCollider>().center = new Vector2(Hmodify / 2, Dmodify / -2);
+        m_drag_view.GetComponent<BoxCollider>().center = new Vector2(dragWidth / 2, dragHeight / -2);
 
 
 
         // A width under 165 makes this zero and the next line divides by zero.
-        m_HmaxCount = Hmodify / 145;
+        m_HmaxCount = dragWidth / 145;
 
 
 
-        m_offsetX = 145 + (Hmodify - m_HmaxCount * 143) / m_HmaxCount;
+        m_offsetX = 145 + (dragWidth - m_HmaxCount * 143) / m_HmaxCount;
 
 
 

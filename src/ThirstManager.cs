@@ -14,7 +14,7 @@ public class ThirstManager :BasisValue {
 
     }
     /// <summary>
-    /// Must run before GetGameHungerCount, because the thirst segment list is only created here.
+    /// Must run before GetGameThirstCount, because the thirst segment list is only created here.
     /// </summary>
     public void Init(int value)
     {
@@ -61,20 +61,20 @@ public class ThirstManager :BasisValue {
     }
     public int fatigueValue;
     public int cleanlinessValue;
-    public List<int> GetGameHungerCount(int timeCalculate, string virtuaTime)
+    public List<int> GetGameThirstCount(int timeCalculate, string virtuaTime)
     {
-        return GameHungerCount(timeCalculate, virtuaTime);
+        return GameThirstCount(timeCalculate, virtuaTime);
     }
 
     /// <summary>
     /// The span is divided by 20 without a cap, and the shared list is cleared before it is
     /// refilled.
     /// </summary>
-    private List<int> GameHungerCount(int timeCalculate, string virtuaTime)
+    private List<int> GameThirstCount(int timeCalculate, string virtuaTime)
     {
         m_ThirstTimeList.Clear();
         timeCalculate /= 20;
-        StartGameHungerCount(virtuaTime, timeCalculate);
+        StartGameThirstCount(virtuaTime, timeCalculate);
         return m_ThirstTimeList;
     }
 
@@ -84,7 +84,7 @@ public class ThirstManager :BasisValue {
     /// The recursion repeats until one segment covers what is left. A return of 0 with time
     /// remaining keeps it from ending.
     /// </summary>
-    private int StartGameHungerCount(string virtuaTime, int timeCalculate)
+    private int StartGameThirstCount(string virtuaTime, int timeCalculate)
     {
         int time = TimeCount(virtuaTime, timeCalculate);
         m_ThirstTimeList.Add(time);
@@ -94,7 +94,7 @@ public class ThirstManager :BasisValue {
         }
         timeCalculate -= Math.Abs(time);
         string t = string.Format("{0}/{1}", x, y);
-        return StartGameHungerCount(t, timeCalculate);
+        return StartGameThirstCount(t, timeCalculate);
     }
     /// <summary>
     /// 特定时间回调时间

@@ -134,7 +134,7 @@ public class TrainValueManager : MonoBehaviour, IMessage
     void TimeAway(int time, string virtuaTime)
     {
         Lessen(m_hunger, m_hunger.GetGameHungerCount(time, virtuaTime));
-        Lessen(m_thirst, m_thirst.GetGameHungerCount(time, virtuaTime));
+        Lessen(m_thirst, m_thirst.GetGameThirstCount(time, virtuaTime));
         foreach (int segment in m_fatigue.GetGameFatigueCount(time, virtuaTime))
         {
             if (segment > 0)

@@ -133,8 +133,8 @@ public class WishFood : MonoBehaviour
     void OnUpdateDate()
     {
 
-        // Five tip indices centred on the current task id; see aaa.
-        int[] EveryDayTips = aaa(ManagerCtrl._instance.m_now_task.m_id);
+        // Five tip indices centred on the current task id; see TipIndices.
+        int[] EveryDayTips = TipIndices(ManagerCtrl._instance.m_now_task.m_id);
 
         // Each language entry is "tip,time" once quotes are removed; an entry without a comma
         // makes index 1 throw.
@@ -328,7 +328,7 @@ public class WishFood : MonoBehaviour
     bool time_action(int time, int type, List<s_t_schedule> m_schedules)//(开始时间，类型，m_schedules)
     {
         // Schedule start and end are in hours, so they are scaled by 3600 to compare with seconds.
-        float m_timefloat = (float)3600;
+        float m_timefloat = 3600;
         float m_time = time;
         List<s_t_schedule> m_schedule = new List<s_t_schedule>();
         for (int ii = 0; ii < m_schedules.Count; ii++)
@@ -361,7 +361,7 @@ public class WishFood : MonoBehaviour
     /// </summary>
     bool time_actionmWishWater(int time, int type, List<s_t_schedule> m_schedules)//(开始时间，类型，m_schedules)
     {
-        float m_timefloat = (float)3600;
+        float m_timefloat = 3600;
         float m_time = time;
         List<s_t_schedule> m_schedule = new List<s_t_schedule>();
         for (int ii = 0; ii < m_schedules.Count; ii++)
@@ -404,7 +404,7 @@ public class WishFood : MonoBehaviour
     /// <summary>
     /// Returns five tip indices id-2..id+2 wrapped over 0..20. For example, id 0 gives 19,20,0,1,2.
     /// </summary>
-    int[] aaa(int id)
+    int[] TipIndices(int id)
     {
         if (id == 0)
         {

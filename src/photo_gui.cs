@@ -105,17 +105,17 @@ public class photo_gui : MonoBehaviour, IMessage
         sys._instance.remove_child(m_root);
         init();
         int i = 0;
-        List<int> me;
+        List<int> itemIds;
         // Type -1 shows the fixed pair 90001 and 90002.
         if (type == -1)
         {
-            me = new List<int>();
-            me.Add(90001);
-            me.Add(90002);
+            itemIds = new List<int>();
+            itemIds.Add(90001);
+            itemIds.Add(90002);
         }
         else
         {
-            me = game_data._instance.get_itemList(type);
+            itemIds = game_data._instance.get_itemList(type);
         }
 
         // 初始化坐标
@@ -124,7 +124,7 @@ public class photo_gui : MonoBehaviour, IMessage
         int ii = 0;
         // Positions are filled a whole row at a time, so m_pos can hold up to a row more than the
         // item count. The cells use their own counter i, so skipped items leave no gaps.
-        while (ii< me.Count)
+        while (ii< itemIds.Count)
         {
             for (int z = 0; z < m_HmaxCount; ++z)
             {
@@ -135,9 +135,9 @@ public class photo_gui : MonoBehaviour, IMessage
             ++j;
         }
 
-        for (int k = 0; k < me.Count; k++)
+        for (int k = 0; k < itemIds.Count; k++)
         {
-            int tItemId = me[k];
+            int tItemId = itemIds[k];
             s_t_item s = game_data._instance.get_t_item(tItemId);
 
             //大腿只显示丝袜类

@@ -111,17 +111,17 @@ public class schedule : MonoBehaviour
     /// row in the table wins; if none matches, the previous task stays.
     /// </summary>
     void get_task(int time) {
-        float event_time = 1*60f*60f;
+        float hour_seconds = 1*60f*60f;
         float game_time = time;
 
         for (int i = 0; i < m_tasks.Count; i++) {
             // Start after end is a window crossing midnight, checked only against its start hour.
             if (m_tasks[i].m_start_time > m_tasks[i].m_end_time) {
-                if (game_time >= m_tasks[i].m_start_time *event_time) {
+                if (game_time >= m_tasks[i].m_start_time *hour_seconds) {
                     m_now_task = m_tasks[i];
                 }
             } else {
-                if (game_time >= (m_tasks[i].m_start_time) *event_time && game_time < (m_tasks[i].m_end_time)*event_time) {
+                if (game_time >= (m_tasks[i].m_start_time) *hour_seconds && game_time < (m_tasks[i].m_end_time)*hour_seconds) {
                     m_now_task = m_tasks[i];
                 }
             }
@@ -165,7 +165,7 @@ public class schedule : MonoBehaviour
     }
 
     bool time_action(int time,int type) {
-        float event_time = 1 * 60f * 60f;
+        float hour_seconds = 1 * 60f * 60f;
         float game_time = time;
 
         //相同的不要换
@@ -176,7 +176,7 @@ public class schedule : MonoBehaviour
         }
 
         //1.选出当前时间应该做的事情
-        List<s_t_schedule> m_transacts = new List<s_t_schedule>();
+        List<s_t_schedule> candidates = new List<s_t_schedule>();
         for (int i = 0; i < m_schedules.Count; i++) {
             if (m_schedules[i].m_type != type) {
                 continue;
@@ -187,10 +187,10 @@ public class schedule : MonoBehaviour
                 if (m_schedules[i].m_start_time > m_schedules[i].m_end_time) {
                     // Start hour after end hour means the slot crosses midnight; only the start is
                     // checked, so a 22-to-6 slot matches from 79200 seconds until the clock wraps.
-                    if (m_schedules[i].m_start_time * event_time > game_time) {
+                    if (m_schedules[i].m_start_time * hour_seconds > game_time) {
                         continue;
                     }
-                } else if (m_schedules[i].m_start_time * event_time > game_time || m_schedules[i].m_end_time * event_time < game_time) {
+                } else if (m_schedules[i].m_start_time * hour_seconds > game_time || m_schedules[i].m_end_time * hour_seconds < game_time) {
                     continue;
                 }
             }
@@ -210,12 +210,12 @@ public class schedule : MonoBehaviour
                 get_item_num(m_schedules[i].m_cast_id_4) < m_schedules[i].m_cast_num_4) {
                 continue;
             }
-            m_transacts.Add(m_schedules[i]);
+            candidates.Add(m_schedules[i]);
         }
 
         // No row fits this type: try the task's next type in order, starting from m_task_index
         // (callers set it to 1), and stop at the end of the list or at a type of 0.
-        if (m_transacts.Count == 0) {
+        if (candidates.Count == 0) {
             if (m_now_task.m_type.Count > 1) {
                 if (m_task_index >= m_now_task.m_type.Count || m_now_task.m_type[m_task_index] == 0) {
                     return false;
@@ -230,13 +230,13 @@ public class schedule : MonoBehaviour
         // Types 5, 6 and 8 are offered to EnjoyFood first; if its choice has a nonzero first cost
         // id it is kept without the random pick or the cost below.
         if (type == 5 || type == 6 || type == 8) {
-            m_now_schedule = ManagerCtrl._instance.EnjoyFood(type, m_transacts);
+            m_now_schedule = ManagerCtrl._instance.EnjoyFood(type, candidates);
             if (m_now_schedule.m_cast_id_0 != 0) {
                 return true;
             }
         }
 
-        m_now_schedule = m_transacts[Random.Range(0,m_transacts.Count)];
+        m_now_schedule = candidates[Random.Range(0,candidates.Count)];
         cost_item_num(m_now_schedule.m_cast_id_0, m_now_schedule.m_cast_num_0);
         cost_item_num(m_now_schedule.m_cast_id_1, m_now_schedule.m_cast_num_1);
         cost_item_num(m_now_schedule.m_cast_id_2, m_now_schedule.m_cast_num_2);
@@ -312,8 +312,8 @@ public class schedule : MonoBehaviour
         // The advance would cross the task's end, so the clock is pinned at the end hour and time
         // keeps the overshoot beyond it, in real seconds, for the steps below.
         if (now_task_id == m_now_task.m_id && (now_time + time * 3) >= m_now_task.m_end_time*60f*60f) {
-            int fuck_time = time*3;
-            time = (now_time+fuck_time - (int)(m_now_task.m_end_time*60f*60f)) / 3;
+            int game_advance = time*3;
+            time = (now_time+game_advance - (int)(m_now_task.m_end_time*60f*60f)) / 3;
             now_time = (int)(m_now_task.m_end_time * 60f * 60f);
         }
 

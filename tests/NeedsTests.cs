@@ -115,7 +115,7 @@ public class NeedsTests : GameTest
         Assert.Equal(new[] { 850, 150 }, hunger.GetGameHungerCount(20000, "8/10").ToArray());
         ThirstManager thirst = new ThirstManager();
         thirst.Init(0);
-        Assert.Equal(new[] { 90, 870, 40 }, thirst.GetGameHungerCount(20000, "10/0").ToArray());
+        Assert.Equal(new[] { 90, 870, 40 }, thirst.GetGameThirstCount(20000, "10/0").ToArray());
         FatigueManager fatigue = new FatigueManager();
         fatigue.Init(0);
         Assert.Equal(new[] { -10, 10 }, fatigue.GetGameFatigueCount(400, "8/10").ToArray());
