@@ -70,8 +70,7 @@ public class AlbumShow : MonoBehaviour
             m_time.text = game_data._instance.get_t_language("label_confirmToUnlock02");
         }
            
-        Texture tx = Resources.Load("album/" + data.key) as Texture;
-        m_photo.mainTexture = tx;
+        m_photo.mainTexture = Resources.Load("album/" + data.key) as Texture;
     }
     /// <summary>
     /// 控制相册的显示控制 节约资源

@@ -72,8 +72,7 @@ public class CalendarPart : MonoBehaviour
     {
         foreach (Transform item in m_dyasObj)
         {
-            CalendarDaysData trans = item.gameObject.AddComponent<CalendarDaysData>();
-            _daysPool.Add(trans);
+            _daysPool.Add(item.gameObject.AddComponent<CalendarDaysData>());
         }
     }
 

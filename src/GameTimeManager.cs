@@ -104,7 +104,7 @@ public class GameTimeManager : MonoBehaviour
             m_message.m_type = "Update_game_time";
             // The virtual string comes from the wall clock; the elapsed seconds argument only
             // feeds an unused local.
-            virtuaTime = m_gameVirtualTime.GetVirtuaTime((ulong)(currentTime / 1000 - UpdateCalculateTime));
+            virtuaTime = m_gameVirtualTime.GetVirtuaTime(currentTime / 1000 - UpdateCalculateTime);
             m_message.m_string.Add(virtuaTime);
             m_message.m_ints.Add(currentTime / 1000 - UpdateCalculateTime);
             cmessage_center._instance.add_message(m_message);

@@ -21,8 +21,7 @@ public class StartGiftSharePage : MonoBehaviour
     {
         m_pack_res.SetActive(true);
         s_t_compose _s_item = game_data._instance.get_t_compose(_Itemid);
-        Texture _teture = Resources.Load("ui/icon/" + _s_item.id) as Texture;
-        m_pack_res.GetComponent<UITexture>().mainTexture = _teture;
+        m_pack_res.GetComponent<UITexture>().mainTexture = Resources.Load("ui/icon/" + _s_item.id) as Texture;
         m_pack_res.transform.Find("Sprite/Label").GetComponent<UILabel>().text = game_data._instance.get_t_language(_s_item.key);
         // Grants one of the crafted item each time a pending reward is displayed.
         game_player._instance.add_item(_Itemid, 1);

@@ -18,7 +18,7 @@ public class photo_page : MonoBehaviour
         }
 
         //海外版不需要看贴吧
-        if ((int)game_data._instance.m_distribution_channel == (int)e_distribution_channel.channel_android_overseas || game_data._instance.m_distribution_channel == e_distribution_channel.channel_android_universal)
+        if (game_data._instance.m_distribution_channel == e_distribution_channel.channel_android_overseas || game_data._instance.m_distribution_channel == e_distribution_channel.channel_android_universal)
         {
             transform.Find("gui/bt_FBAD").gameObject.SetActive(false);
         }

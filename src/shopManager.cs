@@ -175,7 +175,7 @@ public class ShopManager : MonoBehaviour, IMessage
     {
         // With no shop open (value 0) the call is ignored, so the start tab is only remembered
         // while a page is showing.
-        if ((int)m_openType == 0)
+        if (m_openType == eShopType.NULL)
         {
             return;
         }
