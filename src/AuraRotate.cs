@@ -28,8 +28,8 @@ public class AuraRotate : MonoBehaviour {
 	/// </summary>
 	void OnEnable()
 	{
-		int randomSpeed = Random.Range(0,360);
-		transform.Rotate(Vector3.back * randomSpeed);
+		int randomAngle = Random.Range(0,360);
+		transform.Rotate(Vector3.back * randomAngle);
 	}
 	void Update () {
 		transform.Rotate (Vector3.back * speed *Time.deltaTime);

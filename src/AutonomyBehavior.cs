@@ -41,10 +41,10 @@ public class AutonomyBehavior
     List<ClothesData> BehaviorList = new List<ClothesData>();
     public AutonomyBehavior()
     {
-        DebugBehaviorList();
+        BuildBehaviorList();
     }
 
-    public void PlayThirstBehavior()
+    public void PlayAutonomyBehavior()
     {
         RandomBehavior();
     }
@@ -64,7 +64,7 @@ public class AutonomyBehavior
         BehaviorManager._instance.UpdateAction(BehaviorList[index].DataRes, BehaviorList[index].time);
     }
 
-    void DebugBehaviorList()
+    void BuildBehaviorList()
     {
         BehaviorList.Clear();
 
@@ -120,11 +120,11 @@ public class AutonomyBehavior
     /// </summary>
     void AllCanDoBehavior()
     {
-        List<int> m_composeLenght = game_data._instance.get_composeLenght();
+        List<int> composeIds = game_data._instance.get_composeLenght();
 
-        for (int i = 0; i < m_composeLenght.Count; i++)
+        for (int i = 0; i < composeIds.Count; i++)
         {
-            int id = m_composeLenght[i];
+            int id = composeIds[i];
 
             s_t_compose composeData = game_data._instance.get_t_compose(id);
 
@@ -143,27 +143,27 @@ public class AutonomyBehavior
     bool FindItemNum(s_t_compose _s_item)
     {
         // All five demand/amount pairs must be met; a pair whose amount is 0 is skipped.
-        if (!UpDataMonoey(_s_item.demand_0, _s_item.value_0))
+        if (!HasEnoughItem(_s_item.demand_0, _s_item.value_0))
         {
             return false;
         }
 
-        if (!UpDataMonoey(_s_item.demand_1, _s_item.value_1))
+        if (!HasEnoughItem(_s_item.demand_1, _s_item.value_1))
         {
             return false;
         }
 
-        if (!UpDataMonoey(_s_item.demand_2, _s_item.value_2))
+        if (!HasEnoughItem(_s_item.demand_2, _s_item.value_2))
         {
             return false;
         }
 
-        if (!UpDataMonoey(_s_item.demand_3, _s_item.value_3))
+        if (!HasEnoughItem(_s_item.demand_3, _s_item.value_3))
         {
             return false;
         }
 
-        if (!UpDataMonoey(_s_item.demand_4, _s_item.value_4))
+        if (!HasEnoughItem(_s_item.demand_4, _s_item.value_4))
         {
             return false;
         }
@@ -171,14 +171,14 @@ public class AutonomyBehavior
         return true;
     }
     
-    bool UpDataMonoey(int Index, int num)
+    bool HasEnoughItem(int itemId, int num)
     {
         if (num == 0)
         {
             return true;
         }
         //所需物品数量
-        int _num = game_player._instance.get_item_num(Index.ToString());
+        int _num = game_player._instance.get_item_num(itemId.ToString());
 
         if (_num >= num)
         {

@@ -23,7 +23,7 @@ public class BackpackManager : MonoBehaviour
     /// <summary>
     /// Whether an item of the type is owned.
     /// </summary>
-    public bool FindhMaxType(int type)
+    public bool HasItemOfType(int type)
     {
         return game_data._instance.get_itemList(type).Exists(id => game_player._instance.get_item_num(id.ToString()) > 0);
     }

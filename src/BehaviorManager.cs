@@ -77,7 +77,7 @@ public class BehaviorManager : MonoBehaviour, IMessage
     /// </summary>
     public void StartBehavior()
     {
-        ulong temp = GameTimeManager._instance.timeCalculate;
+        ulong elapsed = GameTimeManager._instance.timeCalculate;
 
         if (PlayerPrefs.HasKey("LastUnfinishedAnimation"))
         {
@@ -86,9 +86,9 @@ public class BehaviorManager : MonoBehaviour, IMessage
 
             // Subtracts elapsed time from the stored remaining time; when the unsigned value would
             // not stay positive the key is deleted instead.
-            if (ulong.Parse(directorNameArr[1]) > temp)
+            if (ulong.Parse(directorNameArr[1]) > elapsed)
             {
-                ulong time = ulong.Parse(directorNameArr[1]) - temp;
+                ulong time = ulong.Parse(directorNameArr[1]) - elapsed;
                 leftTime = (int)time;
                 PlayerPrefs.SetString("LastUnfinishedAnimation", string.Format("{0}/{1}", directorNameArr[0], time.ToString()));
             }
@@ -112,10 +112,10 @@ public class BehaviorManager : MonoBehaviour, IMessage
         }
 
         string[] temp = message.m_string[0].ToString().Split('/');
-        int findTime = m_gameTimeManager.m_gameVirtualTime.FixedTimeBehavior(temp);
+        int fixedBehavior = m_gameTimeManager.m_gameVirtualTime.FixedTimeBehavior(temp);
 
         //固定的
-        if (UpdateFixedBehavior(findTime))
+        if (UpdateFixedBehavior(fixedBehavior))
         {
             //做好相应动作
             PlayerPrefs.DeleteKey("LastUnfinishedAnimation");
@@ -145,71 +145,71 @@ public class BehaviorManager : MonoBehaviour, IMessage
     /// <summary>
     /// 更新固定行为
     /// </summary>
-    bool UpdateFixedBehavior(int temp)
+    bool UpdateFixedBehavior(int behavior)
     {
         // Codes are powers of two; a code is started only on change, so repeated ticks in the same
         // slot do not restart it.
-        if (temp == 2)
+        if (behavior == 2)
         {
 
-            if (currentBehavior != temp)
+            if (currentBehavior != behavior)
             {
                 m_hungerBehavior.StartHunger();
-                currentBehavior = temp;
+                currentBehavior = behavior;
             }
             return true;
         }
-        else if (temp == 4)
+        else if (behavior == 4)
         {
-            if (currentBehavior != temp)
+            if (currentBehavior != behavior)
             {
                 m_cleanlinessBehavior.StartCleanliness();
-                currentBehavior = temp;
+                currentBehavior = behavior;
             }
             return true;
         }
-        else if (temp == 8)
+        else if (behavior == 8)
         {
-            if (currentBehavior != temp)
+            if (currentBehavior != behavior)
             {
                 m_fatigueBehavior.PlayFatigueBehavior();
-                currentBehavior = temp;
+                currentBehavior = behavior;
             }
             return true;
         }
-        else if (temp == 16)
+        else if (behavior == 16)
         {
-            if (currentBehavior != temp)
+            if (currentBehavior != behavior)
             {
                 Debug.Log("锻炼时间");
-                currentBehavior = temp;
+                currentBehavior = behavior;
             }
             return true;
         }
-        else if (temp == 32)
+        else if (behavior == 32)
         {
-            if (currentBehavior != temp)
+            if (currentBehavior != behavior)
             {
                 Debug.Log("刷牙时间");
-                currentBehavior = temp;
+                currentBehavior = behavior;
             }
             return true;
         }
-        else if (temp == 64)
+        else if (behavior == 64)
         {
-            if (currentBehavior != temp)
+            if (currentBehavior != behavior)
             {
                 Debug.Log("吹头时间");
-                currentBehavior = temp;
+                currentBehavior = behavior;
             }
             return true;
         }
-        else if (temp == 128)
+        else if (behavior == 128)
         {
-            if (currentBehavior != temp)
+            if (currentBehavior != behavior)
             {
                 Debug.Log("瑜伽时间");
-                currentBehavior = temp;
+                currentBehavior = behavior;
             }
             return true;
         }
@@ -227,7 +227,7 @@ public class BehaviorManager : MonoBehaviour, IMessage
             // Behaviour 8 (sleeping) blocks eating and drinking.
             if (currentBehavior != 8)
             {
-                if (BackpackManager._instance.FindhMaxType(22))
+                if (BackpackManager._instance.HasItemOfType(22))
                 {
                     m_hungerBehavior.StartHunger();
                     currentBehavior = 2;
@@ -246,7 +246,7 @@ public class BehaviorManager : MonoBehaviour, IMessage
         {
             if (currentBehavior != 8)
             {
-                if (BackpackManager._instance.FindhMaxType(21))
+                if (BackpackManager._instance.HasItemOfType(21))
                 {
                     m_thirstBehavior.StartThirst();
                     // Drinking also records behaviour code 2, the same as eating.
@@ -343,7 +343,7 @@ public class BehaviorManager : MonoBehaviour, IMessage
             }
             else
             {
-                m_AutonomyBehavior.PlayThirstBehavior();
+                m_AutonomyBehavior.PlayAutonomyBehavior();
             }
             currentBehavior = 16;
         }

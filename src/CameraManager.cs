@@ -30,14 +30,14 @@ public class CameraManager : MonoBehaviour
 
 
         // An unknown name falls back to the first child camera.
-        Transform temp = m_Cameras.Find(x => x.name == name);
-        if (temp == null)
+        Transform chosen = m_Cameras.Find(x => x.name == name);
+        if (chosen == null)
         {
             m_Cameras[0].gameObject.SetActive(true);
         }
         else
         {
-            temp.gameObject.SetActive(true);
+            chosen.gameObject.SetActive(true);
         }
         MaskManager._instance.maskOut();
     }

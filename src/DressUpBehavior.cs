@@ -74,14 +74,14 @@ public class DressUpBehavior : MonoBehaviour
     {
         // The list is rebuilt on every call, so newly owned items are always included.
         clothesList.Clear();
-        clothesList = show_type(type);
+        clothesList = OwnedClothes(type);
         // If nothing of this type is owned, the previously stored ID stays as it is.
         if (clothesList.Count <= 0)
             return;
-        // The integer Random.Range excludes its upper bound, so id is always a valid index from 0
+        // The integer Random.Range excludes its upper bound, so index always lies from 0
         // to Count - 1.
-        int id = UnityEngine.Random.Range(0, clothesList.Count);
-        PlayerPrefs.SetInt("AutonomyItemPart" + type, clothesList[id].DataID);
+        int index = UnityEngine.Random.Range(0, clothesList.Count);
+        PlayerPrefs.SetInt("AutonomyItemPart" + type, clothesList[index].DataID);
 
     }
     /// <summary>
@@ -93,15 +93,15 @@ public class DressUpBehavior : MonoBehaviour
         // are not seen until it is empty again.
         if (shoeList.Count == 0)
         {
-            shoeList = show_type(6);
+            shoeList = OwnedClothes(6);
         }
 
-        int id = UnityEngine.Random.Range(0, shoeList.Count);
-        // show_type numbers the entries 0..n-1, so this matches whenever the list has entries. On
-        // an empty list id is 0, nothing is found, and nothing is stored.
-        if (shoeList.Find(x => x.index == id) != null)
+        int index = UnityEngine.Random.Range(0, shoeList.Count);
+        // OwnedClothes numbers the entries 0..n-1, so this matches whenever the list has entries. On
+        // an empty list index is 0, nothing is found, and nothing is stored.
+        if (shoeList.Find(x => x.index == index) != null)
         {
-            PlayerPrefs.SetInt("AutonomyItemPart" + 6, shoeList[id].DataID);
+            PlayerPrefs.SetInt("AutonomyItemPart" + 6, shoeList[index].DataID);
         }
     }
 
@@ -112,13 +112,13 @@ public class DressUpBehavior : MonoBehaviour
     {
         if (HeadwearList.Count == 0)
         {
-            HeadwearList = show_type(5);
+            HeadwearList = OwnedClothes(5);
         }
 
-        int id = UnityEngine.Random.Range(0, HeadwearList.Count);
-        if (HeadwearList.Find(x => x.index == id) != null)
+        int index = UnityEngine.Random.Range(0, HeadwearList.Count);
+        if (HeadwearList.Find(x => x.index == index) != null)
         {
-            PlayerPrefs.SetInt("AutonomyItemPart" + 5, HeadwearList[id].DataID);
+            PlayerPrefs.SetInt("AutonomyItemPart" + 5, HeadwearList[index].DataID);
         }
     }
 
@@ -129,13 +129,13 @@ public class DressUpBehavior : MonoBehaviour
     {
         if (glassesList.Count == 0)
         {
-            glassesList = show_type(10);
+            glassesList = OwnedClothes(10);
         }
 
-        int id = UnityEngine.Random.Range(0, glassesList.Count);
-        if (glassesList.Find(x => x.index == id) != null)
+        int index = UnityEngine.Random.Range(0, glassesList.Count);
+        if (glassesList.Find(x => x.index == index) != null)
         {
-            PlayerPrefs.SetInt("AutonomyItemPart" + 10, glassesList[id].DataID);
+            PlayerPrefs.SetInt("AutonomyItemPart" + 10, glassesList[index].DataID);
         }
     }
 
@@ -279,7 +279,7 @@ public class DressUpBehavior : MonoBehaviour
     /// </summary>
     /// <param name="type"></param>
     /// <returns></returns>
-    private List<ClothesData> show_type(int type)//穿衣服
+    private List<ClothesData> OwnedClothes(int type)//穿衣服
     {
         List<ClothesData> mClothesList = new List<ClothesData>();
         List<int> itemList = game_data._instance.get_itemList(type);

@@ -70,12 +70,12 @@ public class MakeupPage : MonoBehaviour, IMessage
             tStr = game_data._instance.get_t_language("label_random_tips43"); //提示
             mess.m_string.Add(tStr);
 
-            var fun1 = new s_message();
-            fun1.m_type = "End_Makeup";
-            mess.m_object.Add(fun1);
+            var yesMessage = new s_message();
+            yesMessage.m_type = "End_Makeup";
+            mess.m_object.Add(yesMessage);
 
-            var fun2 = new s_message();
-            mess.m_object.Add(fun2);
+            var noMessage = new s_message();
+            mess.m_object.Add(noMessage);
 
             tStr = game_data._instance.get_t_language("button_cancel05"); //否
             mess.m_string.Add(tStr);

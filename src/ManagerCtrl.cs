@@ -135,8 +135,7 @@ public class ManagerCtrl : MonoBehaviour
 	{
 		if(PlayerPrefs.HasKey("produce"))
 		{
-			string _key = "game,songli";
-			director._instance.play_director(_key);
+			director._instance.play_director("game,songli");
 			
 			return true;	
 		}
@@ -234,13 +233,13 @@ public class ManagerCtrl : MonoBehaviour
 	/// Retries every 2 seconds for as long as the album panel refuses the message, with no retry
 	/// limit.
 	/// </summary>
-	public void ShowAlbumMessage(s_t_value temp)
+	public void ShowAlbumMessage(s_t_value album)
 	{		
 		StartCoroutine(DelayFunc(2f,()=>
 		{
-			if(!HoldingPageManager._instance.m_albumShaer.ShowAlbumMessage(temp))
+			if(!HoldingPageManager._instance.m_albumShaer.ShowAlbumMessage(album))
 			{
-				ShowAlbumMessage(temp);
+				ShowAlbumMessage(album);
 			}
 		}));
 	}

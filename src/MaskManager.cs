@@ -13,7 +13,7 @@ public class MaskManager : MonoBehaviour, IMessage
 
     bool m_update = false;
 
-    float m_speed = 1f;
+    float m_fadeSeconds = 1f;
 
     // 这个一东一西是交替使用的。
     Vector2 m_alpha = new Vector2();
@@ -96,8 +96,8 @@ public class MaskManager : MonoBehaviour, IMessage
         if (message.m_type == "cam_mask")
         {
             string type = (string)message.m_string[0];
-            // m_speed is seconds for a full 0 to 1 fade. Zero would make the step infinite.
-            m_speed = float.Parse((string)message.m_string[1]);
+            // A full 0 to 1 fade takes m_fadeSeconds. Zero would make the step infinite.
+            m_fadeSeconds = float.Parse((string)message.m_string[1]);
             if (type == "black_in")
             {
                 m_alpha.y = 1f;
@@ -133,7 +133,7 @@ public class MaskManager : MonoBehaviour, IMessage
             // Fade out. When it reaches 0, hide the mask and set the target to -1.
             if (m_alpha.x > m_alpha.y)
             {
-                m_alpha.x -= Time.deltaTime / m_speed;
+                m_alpha.x -= Time.deltaTime / m_fadeSeconds;
                 if (m_alpha.x <= 0)
                 {
                     Debug.Log("mask ui set false");
@@ -145,7 +145,7 @@ public class MaskManager : MonoBehaviour, IMessage
             }
             else if (m_alpha.x < m_alpha.y || m_alpha.y == 1)
             {
-                m_alpha.x += Time.deltaTime / m_speed;
+                m_alpha.x += Time.deltaTime / m_fadeSeconds;
                 // Fade in, also when already covered. Clamp to the target, go idle, then fire the
                 // callbacks. The callbacks come last so they may start a new fade.
                 if (m_alpha.x > m_alpha.y)

@@ -150,13 +150,13 @@ public class Memories_gui : MonoBehaviour
         Debug.Log("播放动作脚本  ： " + obj.transform.name);
 
         // Index 1 throws if the script key holds no comma.
-        string[] m_index = obj.transform.name.Split(',');
+        string[] groupAndScene = obj.transform.name.Split(',');
 
 
         s_message mesg = new s_message();
         mesg.m_type = "play_director";
-        mesg.m_string.Add(m_index[0]);
-        mesg.m_string.Add(m_index[1]);
+        mesg.m_string.Add(groupAndScene[0]);
+        mesg.m_string.Add(groupAndScene[1]);
         cmessage_center._instance.add_message(mesg);
 
 

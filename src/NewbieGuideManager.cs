@@ -278,12 +278,12 @@ public class NewbieGuideManager : MonoBehaviour, IMessage
                 if (message.m_string.Count >= 3)
                 {
                     string[] temp = (message.m_string[2] as string).Split(',');
-                    Vector3 Vector3;
-                    Vector3 = new Vector3();
-                    Vector3.x = float.Parse(temp[0], CultureInfo.InvariantCulture);
-                    Vector3.y = float.Parse(temp[1], CultureInfo.InvariantCulture);
-                    Vector3.z = float.Parse(temp[2], CultureInfo.InvariantCulture);
-                    shou.transform.Rotate(Vector3);
+                    Vector3 rotation;
+                    rotation = new Vector3();
+                    rotation.x = float.Parse(temp[0], CultureInfo.InvariantCulture);
+                    rotation.y = float.Parse(temp[1], CultureInfo.InvariantCulture);
+                    rotation.z = float.Parse(temp[2], CultureInfo.InvariantCulture);
+                    shou.transform.Rotate(rotation);
                 }
 
 
@@ -431,12 +431,12 @@ public class NewbieGuideManager : MonoBehaviour, IMessage
 
                 if (p.Length >= 3)
                 {
-                    Vector3 posVector3;
-                    posVector3 = new Vector3();
-                    posVector3.x = float.Parse(p[0], CultureInfo.InvariantCulture);
-                    posVector3.y = float.Parse(p[1], CultureInfo.InvariantCulture);
-                    posVector3.z = float.Parse(p[2], CultureInfo.InvariantCulture);
-                    m_EventButton.transform.localScale = posVector3;
+                    Vector3 scale;
+                    scale = new Vector3();
+                    scale.x = float.Parse(p[0], CultureInfo.InvariantCulture);
+                    scale.y = float.Parse(p[1], CultureInfo.InvariantCulture);
+                    scale.z = float.Parse(p[2], CultureInfo.InvariantCulture);
+                    m_EventButton.transform.localScale = scale;
                 }
             }
 

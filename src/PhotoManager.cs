@@ -203,10 +203,10 @@ public class PhotoManager : MonoBehaviour,IMessage
         DateTime currTime = System.DateTime.Now;
         // Fields are not zero-padded, so two saves within the same second produce the same name
         // and the second overwrites the first.
-        string timeSrting = currTime.Year + "-" + currTime.Month + "-" + currTime.Day
+        string timeString = currTime.Year + "-" + currTime.Month + "-" + currTime.Day
         + "_" + currTime.Hour + "_" + currTime.Minute + "_" + currTime.Second;
 
-        string fileName = string.Format("{0}{1}{2}", "Girl_", timeSrting, ".png");
+        string fileName = string.Format("{0}{1}{2}", "Girl_", timeString, ".png");
         if (Application.platform == RuntimePlatform.Android)
         {
 

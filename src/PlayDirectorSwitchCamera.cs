@@ -35,25 +35,25 @@ public class PlayDirectorSwitchCamera : MonoBehaviour, IMessage
         foreach (Transform child in m_Cameras)
             child.gameObject.SetActive(false);
 
-        Transform temp = m_Cameras.Find(x => x.name == _name.ToString());
-        if (temp != null)
+        Transform chosen = m_Cameras.Find(x => x.name == _name.ToString());
+        if (chosen != null)
         {
-            temp.gameObject.SetActive(true);
+            chosen.gameObject.SetActive(true);
             // Each camera child must have its own "Camera" child. It becomes the photo camera used
             // elsewhere.
-            CharacterCameraCtrl._instance.m_PhotoCamera = temp.transform.Find("Camera").GetComponent<Camera>();
+            CharacterCameraCtrl._instance.m_PhotoCamera = chosen.transform.Find("Camera").GetComponent<Camera>();
         }
     }
 
     private void SwitchingCamera(object _name, object _position, object _angle)//切换动作镜头时有位置和角度的情况
     {
-        Transform temp = m_Cameras.Find(x => x.name == _name.ToString());
+        Transform chosen = m_Cameras.Find(x => x.name == _name.ToString());
         m_player.SetActive(true);
 
-        if (temp != null)
+        if (chosen != null)
         {
             // The player is put under the chosen camera's object before its target is set.
-            m_player.transform.SetParent(temp);
+            m_player.transform.SetParent(chosen);
             if (_position != null)
             {
                 // Position and angle are applied after 0.5 s. Each is a "x,y,z" string read with

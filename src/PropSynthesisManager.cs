@@ -55,16 +55,16 @@ public class PropSynthesisManager : MonoBehaviour
     }
 
 
-    private bool ConsumeItem(int Index, int num)
+    private bool ConsumeItem(int itemId, int num)
     {
         if(num == 0)
         {
             return true;
         }
-        int itemNum = game_player._instance.get_item_num(Index.ToString());
+        int itemNum = game_player._instance.get_item_num(itemId.ToString());
 
         // Subtracts without checking the stock, so FindItemNum should pass before calling this.
-        game_player._instance.set_item_num(Index, itemNum = itemNum - num);
+        game_player._instance.set_item_num(itemId, itemNum = itemNum - num);
         return true;
     }
 
@@ -105,16 +105,16 @@ public class PropSynthesisManager : MonoBehaviour
     /// <summary>
     /// Checks whether the player owns at least the given number of the item.
     /// </summary>
-    /// <param name="Index">The index.</param>
+    /// <param name="itemId">The item id.</param>
     /// <param name="num">The number.</param>
     /// <returns></returns>
-    private bool HasEnoughItem(int Index, int num)
+    private bool HasEnoughItem(int itemId, int num)
     {
         if (num == 0)
         {
             return true;
         }
-        int itemNum = game_player._instance.get_item_num(Index.ToString());
+        int itemNum = game_player._instance.get_item_num(itemId.ToString());
         if (itemNum >= num)
         {
             return true;

@@ -52,7 +52,7 @@ public class RandomReward : MonoBehaviour {
             }
             else if (this.num < 0)
             {
-                StartCoroutine(loseLoadingPopup(true));
+                StartCoroutine(RecycleAfterDelay(true));
             }
             m_Addgood.gameObject.SetActive(false);
             m_Adddia.gameObject.SetActive(true);
@@ -81,7 +81,7 @@ public class RandomReward : MonoBehaviour {
             }
             else if (this.num < 0)
             {
-                StartCoroutine(loseLoadingPopup(false));
+                StartCoroutine(RecycleAfterDelay(false));
             }
             m_Addgood.gameObject.SetActive(true);
             m_Adddia.gameObject.SetActive(false);
@@ -180,7 +180,7 @@ public class RandomReward : MonoBehaviour {
                 num = 0;
                 TrainMainPage._instance.UpdateLevel();
             }));
-            StartCoroutine(loseLoadingPopup(false));
+            StartCoroutine(RecycleAfterDelay(false));
         }
         else if (obj.gameObject.name == "AddDia")
         {
@@ -189,7 +189,7 @@ public class RandomReward : MonoBehaviour {
             InitTalkingData._instance.AddDie(num);
             game_player._instance.add_dia(num);
             num = 0;
-            StartCoroutine(loseLoadingPopup(true));
+            StartCoroutine(RecycleAfterDelay(true));
         }
         else if (obj.gameObject.name == "AddDiaNewbie")
         {
@@ -215,7 +215,7 @@ public class RandomReward : MonoBehaviour {
     /// Stops growth at once, then after 3.4 seconds resets the value, returns the box to the pool
     /// and asks for a replacement.
     /// </summary>
-    IEnumerator loseLoadingPopup(bool isdia)           //3.4秒后回收随机框
+    IEnumerator RecycleAfterDelay(bool isdia)           //3.4秒后回收随机框
     {
         CancelInvoke("AddRandomNum");
         yield return new WaitForSeconds(3.4f);

@@ -17,12 +17,12 @@ public class RandomReward_gui : MonoBehaviour
     public GameObject GoodSuperRoot;  //超级红包的父物体
     int m_HmaxCount = 0;
     int m_posSelect = 0;
-    readonly Queue<GameObject> m_posStack = new Queue<GameObject>();
+    readonly Queue<GameObject> m_pool = new Queue<GameObject>();
     List<Vector3> m_pos = new List<Vector3>();
     public static RandomReward_gui _instance;
     bool isPause;
 
-    private List<int> tempPath = new List<int>();
+    private List<int> m_awardIndices = new List<int>();
     private void Awake()
     {
         if (_instance == null)
@@ -71,20 +71,20 @@ public class RandomReward_gui : MonoBehaviour
             Max = Count;
         }
 
-        tempPath = new List<int>();
-        int temp_count = tempPath.Count;
+        m_awardIndices = new List<int>();
+        int temp_count = m_awardIndices.Count;
 
 
         while (temp_count < Max)
         {
             int index = UnityEngine.Random.Range(0, Count);
-            if (!tempPath.Contains(index))
+            if (!m_awardIndices.Contains(index))
             {
-                tempPath.Add(index);
+                m_awardIndices.Add(index);
                 temp_count++;
             }
         }
-        return tempPath;
+        return m_awardIndices;
     }
 
 
@@ -199,12 +199,12 @@ public class RandomReward_gui : MonoBehaviour
                 StartCoroutine(WeitAddRandom(15, 15, RewardTag.dia));
                 return;
             }
-            int temp = 0;
+            int total = 0;
             foreach (RandomReward reward in DiaRoot.GetComponentsInChildren<RandomReward>())
             {
-                temp += reward.num;
+                total += reward.num;
             }
-            if (temp / 40 >= DiaRoot.GetComponentsInChildren<RandomReward>().Length)
+            if (total / 40 >= DiaRoot.GetComponentsInChildren<RandomReward>().Length)
             {
                 StartCoroutine(WeitAddRandom(15, 15, RewardTag.dia));
             }
@@ -222,12 +222,12 @@ public class RandomReward_gui : MonoBehaviour
                 StartCoroutine(WeitAddRandom(2, 1, RewardTag.good));
                 return;
             }
-            int temp = 0;
+            int total = 0;
             foreach (RandomReward reward in GoodRoot.GetComponentsInChildren<RandomReward>())
             {
-                temp += reward.num;
+                total += reward.num;
             }
-            if (temp / 600 >= GoodRoot.GetComponentsInChildren<RandomReward>().Length)
+            if (total / 600 >= GoodRoot.GetComponentsInChildren<RandomReward>().Length)
             {
                 StartCoroutine(WeitAddRandom(2, 1, RewardTag.good));
             }
@@ -251,12 +251,12 @@ public class RandomReward_gui : MonoBehaviour
                 StartCoroutine(WeitAddRandom(2, 1, RewardTag.good));
                 yield break;
             }
-            int temp = 0;
+            int total = 0;
             foreach (RandomReward reward in GoodRoot.GetComponentsInChildren<RandomReward>())
             {
-                temp += reward.num;
+                total += reward.num;
             }
-            if (temp / 600 >= GoodRoot.GetComponentsInChildren<RandomReward>().Length)
+            if (total / 600 >= GoodRoot.GetComponentsInChildren<RandomReward>().Length)
             {
                 StartCoroutine(WeitAddRandom(2, 1, RewardTag.good));
             }
@@ -274,7 +274,7 @@ public class RandomReward_gui : MonoBehaviour
     IEnumerator WeitAddRandom(float time, int num, RewardTag tag, bool isdia = true)
     {
         yield return new WaitForSeconds(time);
-        int temp = 0;
+        int total = 0;
         GameObject Root;
         int value;
         if (tag == RewardTag.dia)
@@ -289,9 +289,9 @@ public class RandomReward_gui : MonoBehaviour
         }
         foreach (RandomReward reward in Root.GetComponentsInChildren<RandomReward>())
         {
-            temp += reward.num;
+            total += reward.num;
         }
-        if (temp / value >= Root.GetComponentsInChildren<RandomReward>().Length)
+        if (total / value >= Root.GetComponentsInChildren<RandomReward>().Length)
         {
             UpdateReward(num, tag);
         }
@@ -314,19 +314,19 @@ public class RandomReward_gui : MonoBehaviour
         }
         for (int i = 0; i < count; i++)
         {
-            GameObject temp = GetObject();
-            temp.transform.localScale = Vector3.one;
+            GameObject box = GetObject();
+            box.transform.localScale = Vector3.one;
             if (i == count - 1)
             {
                 if (tag == RewardTag.dia)
                 {
-                    temp.GetComponent<RandomReward>().Init(i, tag, num / 10);
-                    temp.transform.SetParent(DiaRoot.transform);
+                    box.GetComponent<RandomReward>().Init(i, tag, num / 10);
+                    box.transform.SetParent(DiaRoot.transform);
                 }
                 else
                 {
-                    temp.GetComponent<RandomReward>().Init(i, tag, num);
-                    temp.transform.SetParent(GoodRoot.transform);
+                    box.GetComponent<RandomReward>().Init(i, tag, num);
+                    box.transform.SetParent(GoodRoot.transform);
                 }
                 break;
             }
@@ -336,13 +336,13 @@ public class RandomReward_gui : MonoBehaviour
             {
                 if (tag == RewardTag.dia)
                 {
-                    temp.GetComponent<RandomReward>().Init(i, tag, 40);
-                    temp.transform.SetParent(DiaRoot.transform);
+                    box.GetComponent<RandomReward>().Init(i, tag, 40);
+                    box.transform.SetParent(DiaRoot.transform);
                 }
                 else
                 {
-                    temp.GetComponent<RandomReward>().Init(i, tag,600);
-                    temp.transform.SetParent(GoodRoot.transform);
+                    box.GetComponent<RandomReward>().Init(i, tag, full);
+                    box.transform.SetParent(GoodRoot.transform);
                 }
             }
         }
@@ -355,7 +355,7 @@ public class RandomReward_gui : MonoBehaviour
         if (obj != null)
         {
             obj.SetActive(false);
-            m_posStack.Enqueue(obj);
+            m_pool.Enqueue(obj);
         }
     }
     /// <summary>
@@ -363,7 +363,7 @@ public class RandomReward_gui : MonoBehaviour
     /// </summary>
     public GameObject GetObject()
     {
-        GameObject obj = m_posStack.Count > 0 ? m_posStack.Dequeue() : null;
+        GameObject obj = m_pool.Count > 0 ? m_pool.Dequeue() : null;
         obj.SetActive(true);
         return obj;
     }
@@ -397,8 +397,8 @@ public class RandomReward_gui : MonoBehaviour
             m_HmaxCount = (int)(MaxWidth / 100);  //最大的宽的数量  
 
             //获取GUI的最大长度
-            float PhoneMaxHeight1 = sys._instance.m_phoneViewHegith - 80;
-            int PhoneMaxHeight = (int)(PhoneMaxHeight1 / 100);  //最大的高的数量
+            float MaxHeight = sys._instance.m_phoneViewHegith - 80;
+            int rowCount = (int)(MaxHeight / 100);  //最大的高的数量
 
 
 
@@ -406,7 +406,7 @@ public class RandomReward_gui : MonoBehaviour
 
             int i = 1;
             int num = 0;
-            for (; i < PhoneMaxHeight; ++i)
+            for (; i < rowCount; ++i)
             {
                 for (int k = 1; k < m_HmaxCount; ++k)
                 {
@@ -422,14 +422,14 @@ public class RandomReward_gui : MonoBehaviour
         sys._instance.remove_child(GoodSuperRoot);
         m_posSelect = 0;
  
-        m_posStack.Clear();
+        m_pool.Clear();
         m_pos = RandomSort(m_pos);
 
         for (int i = 0; i < 16; i++)
         {
             GameObject temp = CreateInstance();
             temp.SetActive(false);
-            m_posStack.Enqueue(temp);
+            m_pool.Enqueue(temp);
         }
         //如果有已经保存的超级红包
         if (PlayerPrefs.HasKey("SuperRewardNum"))
@@ -453,13 +453,13 @@ public class RandomReward_gui : MonoBehaviour
         {
             return;
         }
-        GameObject temp = Instantiate(m_boothSuperGood);
-        temp.transform.SetParent(GoodSuperRoot.transform);
-        temp.transform.localPosition = m_pos[m_posSelect];
-        temp.transform.localScale = new Vector3(1, 1, 1);
-        temp.transform.localEulerAngles = new Vector3(0, 0, 0);
-        temp.name = "AddSuperGood";
-        temp.SetActive(true);
+        GameObject box = Instantiate(m_boothSuperGood);
+        box.transform.SetParent(GoodSuperRoot.transform);
+        box.transform.localPosition = m_pos[m_posSelect];
+        box.transform.localScale = new Vector3(1, 1, 1);
+        box.transform.localEulerAngles = new Vector3(0, 0, 0);
+        box.name = "AddSuperGood";
+        box.SetActive(true);
         m_posSelect++;
         if (PlayerPrefs.HasKey("SuperRewardNum"))
         {
@@ -476,13 +476,13 @@ public class RandomReward_gui : MonoBehaviour
         {
             return;
         }
-        GameObject temp = Instantiate(m_boothSuperGood);
-        temp.transform.SetParent(GoodSuperRoot.transform);
-        temp.transform.localPosition = pos;
-        temp.transform.localScale = new Vector3(1, 1, 1);
-        temp.transform.localEulerAngles = new Vector3(0, 0, 0);
-        temp.name = "AddSuperGood";
-        temp.SetActive(true);
+        GameObject box = Instantiate(m_boothSuperGood);
+        box.transform.SetParent(GoodSuperRoot.transform);
+        box.transform.localPosition = pos;
+        box.transform.localScale = new Vector3(1, 1, 1);
+        box.transform.localEulerAngles = new Vector3(0, 0, 0);
+        box.name = "AddSuperGood";
+        box.SetActive(true);
         m_posSelect++;
         if (PlayerPrefs.HasKey("SuperRewardNum"))
         {

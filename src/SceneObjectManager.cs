@@ -47,11 +47,11 @@ public class SceneObjectManager : MonoBehaviour,IMessage
             if (itemNum > 0)
             {
                 // Find stops at the first child with a matching name; duplicate names stay hidden.
-                sceneObj.Find(user =>
+                sceneObj.Find(child =>
                 {
-                    if (user.name == id.ToString())
+                    if (child.name == id.ToString())
                     {
-                        user.gameObject.SetActive(true);
+                        child.gameObject.SetActive(true);
                         return true;
                     }
                     return false;
@@ -67,11 +67,11 @@ public class SceneObjectManager : MonoBehaviour,IMessage
     {
         // Shows everything owned again first, then hides only the given id.
         ShowObject();
-        sceneObj.Find(user =>
+        sceneObj.Find(child =>
         {
-            if (user.name == id)
+            if (child.name == id)
             {
-                user.gameObject.SetActive(false);
+                child.gameObject.SetActive(false);
                 return true;
             }
             return false;
@@ -95,11 +95,11 @@ public class SceneObjectManager : MonoBehaviour,IMessage
         {
             // Shows the named child without checking ownership.
             string name = message.m_string[0].ToString();
-            sceneObj.Find(user =>
+            sceneObj.Find(child =>
             {
-                if (user.name == name)
+                if (child.name == name)
                 {
-                    user.gameObject.SetActive(true);
+                    child.gameObject.SetActive(true);
                     return true;
                 }
                 return false;

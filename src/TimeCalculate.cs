@@ -23,10 +23,10 @@ public class TimeCalculate
 
     public ulong ReturnTimeDifferenceMinuteValue(string lastTime)
     {
-        string[] timeServer = lastTime.Split('/');
+        string[] parts = lastTime.Split('/');
         System.DateTime currentTime = System.DateTime.Now;
-        System.DateTime lastGetTime = new DateTime(int.Parse(timeServer[0]), int.Parse(timeServer[1]),
-            int.Parse(timeServer[2]), int.Parse(timeServer[3]), int.Parse(timeServer[4]), int.Parse(timeServer[5]));
+        System.DateTime lastGetTime = new DateTime(int.Parse(parts[0]), int.Parse(parts[1]),
+            int.Parse(parts[2]), int.Parse(parts[3]), int.Parse(parts[4]), int.Parse(parts[5]));
         ulong timeDifference = 0;
         TimeSpan ts = currentTime - lastGetTime;
         // Each part counts only when positive, so a stored time in the future gives 0.

@@ -165,18 +165,18 @@ public class TrainMainPage : MonoBehaviour, IMessage
 
 
                 //之间的所又经验
-                float levelCha = s_t_Levels[i].experience - s_t_Levels[i - 1].experience;
+                float levelSpan = s_t_Levels[i].experience - s_t_Levels[i - 1].experience;
                 //与上级有多少经验
-                float brojCha = TrainValueManager._instance.GetValue(TrainValueTag.GoodFeeling) - s_t_Levels[i - 1].experience;
+                float expInLevel = TrainValueManager._instance.GetValue(TrainValueTag.GoodFeeling) - s_t_Levels[i - 1].experience;
                 //占经验比例
-                float broj = brojCha / levelCha;
+                float progress = expInLevel / levelSpan;
 
-                m_feel.transform.Find("BG/experience").GetComponent<UILabel>().text = string.Format("{0} / {1} ({2})", brojCha, levelCha, (broj * 100).ToString("0") + "%"); 
+                m_feel.transform.Find("BG/experience").GetComponent<UILabel>().text = string.Format("{0} / {1} ({2})", expInLevel, levelSpan, (progress * 100).ToString("0") + "%"); 
 
                 // Caps the fill so it never exceeds the background width.
-                if (bgBcheduleW * broj <= bgBcheduleW)
+                if (bgBcheduleW * progress <= bgBcheduleW)
                 {
-                    m_feel.transform.Find("BG/bg_schedule/schedule").GetComponent<UISprite>().width = (int)(bgBcheduleW * broj);
+                    m_feel.transform.Find("BG/bg_schedule/schedule").GetComponent<UISprite>().width = (int)(bgBcheduleW * progress);
                 }
                 else
                 {
@@ -350,11 +350,11 @@ public class TrainMainPage : MonoBehaviour, IMessage
                 cmessage_center._instance.add_message(msgshow);
                 return;
             }
-            int reward_type = PlayerPrefs.GetInt("now_schedule_type");
+            int scheduleType = PlayerPrefs.GetInt("now_schedule_type");
 
             // A stored schedule type other than 11 blocks the gift page with a matching hint; an
             // unlisted type throws.
-            if (PlayerPrefs.HasKey("now_schedule_type") && reward_type != 11)
+            if (PlayerPrefs.HasKey("now_schedule_type") && scheduleType != 11)
             {
                 Debug.Log(PlayerPrefs.GetInt("now_schedule_type"));
                 Dictionary<int, List<string>> showTips = new Dictionary<int, List<string>>();

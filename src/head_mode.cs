@@ -83,12 +83,12 @@ public class head_mode : MonoBehaviour
         // Eases toward the control point at 10 per second, twice the body rate, so the head reacts
         // faster.
         m_pos += (m_point.transform.localPosition - m_pos) * Time.deltaTime * 10f;
-        Vector3 ang = m_head_lookat.transform.localPosition;
+        Vector3 target = m_head_lookat.transform.localPosition;
         // Maps the touch offset to the look-at target at 1/300 scale; an offset of 150 moves the
         // target 0.5 units.
-        ang.x = m_pos.x / 300f;
-        ang.y = m_pos.y / 300f;        
-        m_head_lookat.transform.localPosition = ang;
+        target.x = m_pos.x / 300f;
+        target.y = m_pos.y / 300f;        
+        m_head_lookat.transform.localPosition = target;
     }
     void FixedUpdate()
     {

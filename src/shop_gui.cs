@@ -621,29 +621,29 @@ public class shop_gui : MonoBehaviour, IMessage
                 continue;
             }
 
-            GameObject temp = (GameObject)Instantiate(m_boothRes);
-            temp.transform.parent = m_boothRoot.transform;
+            GameObject tab = (GameObject)Instantiate(m_boothRes);
+            tab.transform.parent = m_boothRoot.transform;
             // Tabs stack downward 80 units apart, starting at y = 10.
-            temp.transform.localPosition = new Vector3(0, 10 - 80 * index, 0);
-            temp.transform.localEulerAngles = Vector3.zero;
-            temp.transform.localScale = Vector3.one;
+            tab.transform.localPosition = new Vector3(0, 10 - 80 * index, 0);
+            tab.transform.localEulerAngles = Vector3.zero;
+            tab.transform.localScale = Vector3.one;
             // The tab's name holds its type, and select() reads it back with int.Parse to choose
             // the list.
-            temp.transform.name = d.iType.ToString();
-            temp.SetActive(true);
-            temp.transform.Find("Label").GetComponent<UILabel>().text = d.sName;
+            tab.transform.name = d.iType.ToString();
+            tab.SetActive(true);
+            tab.transform.Find("Label").GetComponent<UILabel>().text = d.sName;
 
             if (isCollider == false)
             {
-                temp.GetComponent<BoxCollider>().enabled = false;
+                tab.GetComponent<BoxCollider>().enabled = false;
             }
 
             // The first tab built starts out selected. It gets the selected sprite but keeps its
             // button and collider enabled.
             if (index == 0)
             {
-                m_selectedType = temp;
-                temp.transform.GetComponent<UISprite>().spriteName = "ctg_ui_026";
+                m_selectedType = tab;
+                tab.transform.GetComponent<UISprite>().spriteName = "ctg_ui_026";
             }
             index++;
         }
