@@ -130,10 +130,10 @@ public class Album_gui : MonoBehaviour
     {
         float viewWid = sys._instance.m_phoneViewWid;
         //根据手机的窗口调节panel的属性
-        float viewHigth = 847.24f - 13f;
+        float viewHeight = 847.24f - 13f;
         // The panel is centred vertically by shifting it down by half its height.
-        float panelx = (viewHigth) * -0.5f;
-        m_root.GetComponent<UIPanel>().SetRect(0f, panelx, viewWid, viewHigth);
+        float panelx = (viewHeight) * -0.5f;
+        m_root.GetComponent<UIPanel>().SetRect(0f, panelx, viewWid, viewHeight);
     }
 
 
@@ -161,11 +161,11 @@ public class Album_gui : MonoBehaviour
 
         m_drag_view.transform.localPosition = new Vector3((-(viewWid - 2 * 10) / 2), m_root.transform.localPosition.y, 0);
         int m_dragWid = (int)(viewWid - 10 - 10);
-        int m_dragHigth = 835;
+        int m_dragHeight = 835;
         m_drag_view.GetComponent<UISprite>().width = m_dragWid;
-        m_drag_view.GetComponent<UISprite>().height = m_dragHigth;
-        m_drag_view.GetComponent<BoxCollider>().size = new Vector2(m_dragWid, m_dragHigth);
-        m_drag_view.GetComponent<BoxCollider>().center = new Vector2(m_dragWid / 2, m_dragHigth / -2);
+        m_drag_view.GetComponent<UISprite>().height = m_dragHeight;
+        m_drag_view.GetComponent<BoxCollider>().size = new Vector2(m_dragWid, m_dragHeight);
+        m_drag_view.GetComponent<BoxCollider>().center = new Vector2(m_dragWid / 2, m_dragHeight / -2);
         // This is the number of columns, counting 145 units for each.
         m_HmaxCount = m_dragWid / 145;
         // Leftover width is shared out between the columns. For example, a drag width of 700 gives

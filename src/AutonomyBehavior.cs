@@ -120,7 +120,7 @@ public class AutonomyBehavior
     /// </summary>
     void AllCanDoBehavior()
     {
-        List<int> composeIds = game_data._instance.get_composeLenght();
+        List<int> composeIds = game_data._instance.get_composeList();
 
         for (int i = 0; i < composeIds.Count; i++)
         {

@@ -44,10 +44,10 @@ public class GameTimeManager : MonoBehaviour
             m_timeCalculate = new TimeCalculate();
         }
         //游戏时间转换为ulong 分钟数
-        timeCalculate = m_timeCalculate.ReturnTimeDifferenceMinuteValue(game_player._instance.GetLastGmaeTime());
+        timeCalculate = m_timeCalculate.ReturnTimeDifferenceMinuteValue(game_player._instance.GetLastGameTime());
 
 
-        virtuaTime = m_gameVirtualTime.GetVirtuaTime(timeCalculate);
+        virtuaTime = m_gameVirtualTime.GetVirtualTime(timeCalculate);
     }
     // Use this for initialization
     void OnEnable()
@@ -64,7 +64,7 @@ public class GameTimeManager : MonoBehaviour
         {
             // Restarts the 10 s cycle so no second update follows the resume update right away.
             countdown = 10;
-            virtuaTime = m_gameVirtualTime.GetVirtuaTime(timeCalculate);
+            virtuaTime = m_gameVirtualTime.GetVirtualTime(timeCalculate);
             UpdateGameTime();
         }
     }
@@ -104,7 +104,7 @@ public class GameTimeManager : MonoBehaviour
             m_message.m_type = "Update_game_time";
             // The virtual string comes from the wall clock; the elapsed seconds argument only
             // feeds an unused local.
-            virtuaTime = m_gameVirtualTime.GetVirtuaTime(currentTime / 1000 - UpdateCalculateTime);
+            virtuaTime = m_gameVirtualTime.GetVirtualTime(currentTime / 1000 - UpdateCalculateTime);
             m_message.m_string.Add(virtuaTime);
             m_message.m_ints.Add(currentTime / 1000 - UpdateCalculateTime);
             cmessage_center._instance.add_message(m_message);

@@ -20,7 +20,7 @@ public class GameVirtualTime
     /// 获得游戏虚拟计算时间
     /// </summary>
     /// <returns></returns>
-    public string GetVirtuaTime()
+    public string GetVirtualTime()
     {
         int dTime = (int)(GameTimeManager._instance.UpdateCalculateTime % 86400);
         string offsetText = "";
@@ -88,7 +88,7 @@ public class GameVirtualTime
         // = 8 hours and 0*3+30/20 = 1 minute, so "8/1".
         return string.Format("{0}/{1}", hour % 8 * 3 + minutes / 20, minutes % 20 * 3 + second / 20);
     }
-    public string GetVirtuaTime(ulong calculateTime)
+    public string GetVirtualTime(ulong calculateTime)
     {
 
         int dTime = (int)(calculateTime % 86400);
@@ -153,9 +153,9 @@ public class GameVirtualTime
     /// 获得夜晚权重
     /// </summary>
     /// <returns></returns>
-    public int GetVirtuaNight()
+    public int GetVirtualNight()
     {
-        string[] tempTime = GetVirtuaTime().Split('/');
+        string[] tempTime = GetVirtualTime().Split('/');
         int hour = int.Parse(tempTime[0]);
         if (hour >= 6 && hour < 15) return 1 << 1;
         else if (hour >= 15 && hour < 17) return 1 << 2;
@@ -171,7 +171,7 @@ public class GameVirtualTime
     {
         // Bit 1 for daytime 8–19, else bit 2. The initial 1 << 0 is always overwritten.
         int addLayer = 1 << 0;//定时动作 0层
-        string[] tempTime = GetVirtuaTime().Split('/');
+        string[] tempTime = GetVirtualTime().Split('/');
         int hour = int.Parse(tempTime[0]);
 
         if (hour >= 8 && hour < 20)
@@ -192,7 +192,7 @@ public class GameVirtualTime
     public int FixedTimeBehavior()
     {
         int addLayer = 0;//定时动作 0层
-        string[] tempTime = GetVirtuaTime().Split('/');
+        string[] tempTime = GetVirtualTime().Split('/');
 
         if (MealTime(tempTime))
         {

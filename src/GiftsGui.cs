@@ -23,7 +23,7 @@ public class GiftsGui : MonoBehaviour {
     public float m_offsetX = 143f;
 
     //主面板滑动拉动后弹回
-    private void updatePanelPostion(int type)
+    private void updatePanelPosition(int type)
     {
         // The list is scrolled so the item in use is visible while the last items still fill the
         // frame with no empty space after them.
@@ -63,7 +63,7 @@ public class GiftsGui : MonoBehaviour {
         float viewWid = UIManager._instance.Device_Width;
         //根据手机的窗口调节panel的属性
         m_root.GetComponent<UIPanel>().SetRect(0f, 250f, viewWid, 250);
-        updatePanelPostion(type);
+        updatePanelPosition(type);
 
 
         //拖动面板

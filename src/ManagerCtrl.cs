@@ -23,7 +23,7 @@ public class ManagerCtrl : MonoBehaviour
 	public int time ;
 	public ulong world_time; 
 
-	int idnex;
+	int index;
 	bool isClearingPage = false;
 
 	public s_t_task m_now_task = new s_t_task(); 
@@ -474,7 +474,7 @@ public class ManagerCtrl : MonoBehaviour
 				DressUpBehavior._instance.ChangeDress();
 			}));
 			
-			List<s_t_StartBehavior> _All_StartBehavior = game_data._instance.get_StartBehaviorLenght();
+			List<s_t_StartBehavior> _All_StartBehavior = game_data._instance.get_StartBehaviorList();
 			int currentGood = TrainValueManager._instance.GetValue(TrainValueTag.GoodFeeling);
 			int _index = 1;
 			foreach (s_t_StartBehavior strtBehavior in _All_StartBehavior)
@@ -533,7 +533,7 @@ public class ManagerCtrl : MonoBehaviour
 	{	
 		StopTimeUpdate();
 		
-		s_t_schedule m_s_t_schedule = m_schedule.m_schedules[idnex];
+		s_t_schedule m_s_t_schedule = m_schedule.m_schedules[index];
 	
 		
 		//随机剧情预先Dress模块 
@@ -586,7 +586,7 @@ public class ManagerCtrl : MonoBehaviour
 				cmessage_center._instance.add_message(message);
 			}
 			
-			idnex ++;
+			index ++;
 	}
 
 	public void tempRun()

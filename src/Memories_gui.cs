@@ -42,7 +42,7 @@ public class Memories_gui : MonoBehaviour
         sys._instance.remove_child(root);
         int cnt = 0;
 
-        List<int> memoryList = game_data._instance.get_memoryLenght();
+        List<int> memoryList = game_data._instance.get_memoryList();
 
         for (int i = 0; i < memoryList.Count; i++)
         {
@@ -65,7 +65,7 @@ public class Memories_gui : MonoBehaviour
 
                 // The click child is renamed to the script key. select later splits that name on
                 // ',' and needs at least two parts.
-                obj.transform.Find("Click").name = item.m_playSctrpt.ToString();
+                obj.transform.Find("Click").name = item.m_playScript.ToString();
             }
             else 
             {

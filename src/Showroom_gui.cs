@@ -189,7 +189,7 @@ public class Showroom_gui : MonoBehaviour
 
 
 
-        List<int> ComposeList = game_data._instance.get_composeLenght();
+        List<int> ComposeList = game_data._instance.get_composeList();
 
 
 

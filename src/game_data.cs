@@ -138,7 +138,7 @@ public class game_data : MonoBehaviour
             memory.m_godFeel = txt.get(2, i);
             memory.m_icon = txt.get(3, i);
             memory.m_slogan = txt.get(4, i);
-            memory.m_playSctrpt = txt.get(5, i);
+            memory.m_playScript = txt.get(5, i);
             memory.m_UnlockExplan = txt.get(6, i);
             memory.m_lockExplan = txt.get(7, i);
             m_memories[memory.m_id] = memory;
@@ -209,7 +209,7 @@ public class game_data : MonoBehaviour
         return m_composes.TryGetValue(id, out compose) ? compose : null;
     }
 
-    public List<int> get_composeLenght()
+    public List<int> get_composeList()
     {
         return new List<int>(m_composeIds);
     }
@@ -219,7 +219,7 @@ public class game_data : MonoBehaviour
         return m_album;
     }
 
-    public List<int> get_memoryLenght()
+    public List<int> get_memoryList()
     {
         return new List<int>(m_memoryIds);
     }
@@ -235,7 +235,7 @@ public class game_data : MonoBehaviour
         return m_levels;
     }
 
-    public List<s_t_StartBehavior> get_StartBehaviorLenght()
+    public List<s_t_StartBehavior> get_StartBehaviorList()
     {
         return m_startBehaviors;
     }

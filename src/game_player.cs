@@ -130,7 +130,7 @@ public class game_player : MonoBehaviour
     /// <summary>
     /// "y/M/d/H/m/s" of the last save (pause or quit), now when there was none.
     /// </summary>
-    public string GetLastGmaeTime()
+    public string GetLastGameTime()
     {
         return PlayerPrefs.HasKey("last_game_time") ? PlayerPrefs.GetString("last_game_time") : time_text(DateTime.Now);
     }

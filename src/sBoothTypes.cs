@@ -9,5 +9,5 @@ public class sBoothTypes
     public string sSlogan;
     public int index;
     public string icon;
-    public int[] itmeType;
+    public int[] itemType;
 }

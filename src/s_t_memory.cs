@@ -8,7 +8,7 @@ public class s_t_memory
     public string m_godFeel;
     public string m_icon;
     public string m_slogan;
-    public string m_playSctrpt;
+    public string m_playScript;
     public string m_UnlockExplan;
     public string m_lockExplan;
 }

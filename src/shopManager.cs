@@ -111,14 +111,14 @@ public class ShopManager : MonoBehaviour, IMessage
         temp.iExType = exType;
         return temp;
     }
-    private sBoothTypes getBoothTarget(string name, string slogan, string iocn, int index, int[] itemType)
+    private sBoothTypes getBoothTarget(string name, string slogan, string icon, int index, int[] itemType)
     {
         sBoothTypes temp = new sBoothTypes();
         temp.sName = name;
         temp.sSlogan = slogan;
         temp.index = index;
-        temp.icon = iocn;
-        temp.itmeType = itemType;
+        temp.icon = icon;
+        temp.itemType = itemType;
         return temp;
     }
     // Use this for initialization

@@ -6,13 +6,13 @@ using UnityEngine;
 public class tes : MonoBehaviour {
     private Vector3 pos1;
     private Vector3 pos2;
-    private LineRenderer myLinRenderer;
+    private LineRenderer myLineRenderer;
     public Camera myCamera;//二维项目自定义
     private int count = 5;
     private float time = 0.2f;
 	// Use this for initialization
 	void Start () {
-        myLinRenderer = GetComponent<LineRenderer>();
+        myLineRenderer = GetComponent<LineRenderer>();
     }
 	
 	// Update is called once per frame
@@ -20,10 +20,10 @@ public class tes : MonoBehaviour {
         if (Input.GetMouseButtonDown(0)){
             // z = 1 places points one unit in front of the camera.
             pos1 = myCamera.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 1));
-            myLinRenderer.SetVertexCount(1);
+            myLineRenderer.SetVertexCount(1);
             count = 1;
-            myLinRenderer.numCornerVertices = 5;
-            myLinRenderer.SetPosition(0, pos1);
+            myLineRenderer.numCornerVertices = 5;
+            myLineRenderer.SetPosition(0, pos1);
         }
         if (Input.GetMouseButton(0))
         {
@@ -35,9 +35,9 @@ public class tes : MonoBehaviour {
                 // count keeps the size.
                 count++;
                 Vector3 pos = myCamera.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 1));
-                myLinRenderer.SetVertexCount(count);
+                myLineRenderer.SetVertexCount(count);
                 count--;
-                myLinRenderer.SetPosition(count, pos);
+                myLineRenderer.SetPosition(count, pos);
                 count++;
             }  
           
@@ -46,9 +46,9 @@ public class tes : MonoBehaviour {
         { 
             count++;
             pos2 = myCamera.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 1));
-            myLinRenderer.SetVertexCount(count);
+            myLineRenderer.SetVertexCount(count);
             count--;
-            myLinRenderer.SetPosition(count, pos2);
+            myLineRenderer.SetPosition(count, pos2);
             // Reset to 0; the next press sets it back to 1.
             count = 0;
         }

@@ -102,7 +102,7 @@ public class NeedsTests : GameTest
         // Real 7:79:70 with the offset carries to 8:20:10, the start of the next 8-hour block.
         DateTime now = DateTime.Now;
         Fresh("virtualGmaeTime", string.Format("{0}/{1}/{2}", 7 - now.Hour, 79 - now.Minute, 70 - now.Second));
-        Assert.Equal("1/0", clock.GetVirtuaTime(0UL));
+        Assert.Equal("1/0", clock.GetVirtualTime(0UL));
     }
 
     [Fact]
